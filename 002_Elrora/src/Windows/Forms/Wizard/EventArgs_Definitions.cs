@@ -5,11 +5,6 @@ using System.Windows.Forms;
 namespace Elrora.Windows.Forms.Wizard
 {
 	/// <summary>
-	/// Defines the method that will handle Step events.
-	/// </summary>
-	public delegate void StepEventHandler(object source, StepEventArgs e);
-
-	/// <summary>
 	/// Gives data on Step events.
 	/// </summary>
 	public class StepEventArgs: EventArgs { 

@@ -22,7 +22,7 @@ namespace Elrora.Windows.Forms.Wizard
 		private System.Windows.Forms.Button _browse;
 		private System.Windows.Forms.Label _locationLabel;
 		private System.Windows.Forms.Label _note;
-		private Elrora.Windows.Forms.Wizard.BrowseForFolderPrompt _locationBFFP;
+		private Elrora.Windows.Forms.BrowseForFolderPrompt _locationBFFP;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -60,7 +60,7 @@ namespace Elrora.Windows.Forms.Wizard
 			this._locationLabel = new System.Windows.Forms.Label();
 			this.panel2 = new System.Windows.Forms.Panel();
 			this._browse = new System.Windows.Forms.Button();
-			this._locationBFFP = new Elrora.Windows.Forms.Wizard.BrowseForFolderPrompt();
+			this._locationBFFP = new Elrora.Windows.Forms.BrowseForFolderPrompt();
 			this.panel1.SuspendLayout();
 			this.panel2.SuspendLayout();
 			this.SuspendLayout();
