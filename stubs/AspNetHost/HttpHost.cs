@@ -3,8 +3,8 @@
  * 127.0.0.1 that hands each request to an ASP.NET application running in its own AppDomain.
  * It reads GET and POST requests with a Content-Length body and closes the connection after each
  * answer. A request in proxy form (an absolute URL, as sent to an http_proxy) is served by the
- * application registered for that URL's host name; any other by the application whose virtual
- * path the URL starts with.
+ * application registered for that URL's host name; any other request by the application whose
+ * virtual path the URL starts with.
  */
 using System;
 using System.Collections.Generic;
@@ -110,11 +110,9 @@ namespace AspNetHost
 
 		private AppWorker FindWorker(RequestData request)
 		{
-			if (request.HostName != null)
-			{
-				AppWorker site;
-				return _sites.TryGetValue(request.HostName, out site) ? site : null;
-			}
+			AppWorker site;
+			if (request.HostName != null && _sites.TryGetValue(request.HostName, out site))
+				return site;
 			foreach (KeyValuePair<string, AppWorker> app in _apps)
 				if ((request.Path + "/").StartsWith(app.Key, StringComparison.OrdinalIgnoreCase))
 					return app.Value;

@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Elrora.Windows.Forms.Wizard;
+using Xunit;
+
+namespace Elrora.Tests
+{
+	public class WizardTests : IDisposable
+	{
+		private readonly string _dir = Path.Combine(Path.GetTempPath(), "wizard-" + Guid.NewGuid().ToString("N"));
+
+		public WizardTests()
+		{
+			Directory.CreateDirectory(_dir);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(_dir, true);
+		}
+
+		private static string KeyOf(Wizard wizard)
+		{
+			return wizard.Steps.KeyOf(wizard.ActiveStep);
+		}
+
+		[Fact]
+		public void Moves_forward_and_back_through_the_auto_back_link_and_cancel_leads_to_the_incomplete_step()
+		{
+			using (Wizard wizard = new Wizard())
+			{
+				wizard.Steps.Add("One", new StandardStep(), "Two");
+				wizard.Steps.Add("Two", new StandardStep(), "Three");
+				wizard.Steps.Add("Three", new StandardStep(), "Done", "One");
+				wizard.Steps.Add("Done", new FinishStep());
+				wizard.Steps.Add("Incomplete", new IncompleteStep());
+				wizard.IncompleteStep = "Incomplete";
+				wizard.CloseAction = CloseAction.Nothing;
+				wizard.Show();
+
+				Assert.Equal("One", KeyOf(wizard));
+				Assert.False(wizard.BackEnabled);
+				Ui.Click(wizard, "Next >>");
+				Assert.Equal("Two", KeyOf(wizard));
+				Assert.Equal("One", wizard.ActiveStep.PreviousStep);
+				Ui.Click(wizard, "Next >>");
+				Ui.Click(wizard, "<< Back");
+				Assert.Equal("One", KeyOf(wizard));
+				Ui.Click(wizard, "Next >>");
+				Ui.Click(wizard, "Cancel");
+				Assert.Equal("Incomplete", KeyOf(wizard));
+				Assert.True(wizard.Visible);
+			}
+		}
+
+		/// <summary>Queues its work when committed, as Setup's steps do.</summary>
+		private class QueuingStep : StandardStep
+		{
+			protected override void OnCommitStep(System.ComponentModel.CancelEventArgs e)
+			{
+				base.OnCommitStep(e);
+				Group.Stages.Add("work", "Work");
+			}
+		}
+
+		[Fact]
+		public void A_step_committed_again_after_back_queues_its_work_once_in_its_place()
+		{
+			using (Wizard wizard = new Wizard())
+			{
+				StandardStep first = new QueuingStep();
+				StandardStep second = new QueuingStep();
+				wizard.Steps.Add("First", first, "Second");
+				wizard.Steps.Add("Second", second, "Third");
+				wizard.Steps.Add("Third", new StandardStep(), "Done");
+				wizard.Steps.Add("Done", new FinishStep());
+				wizard.Show();
+
+				Ui.Click(wizard, "Next >>");
+				Ui.Click(wizard, "Next >>");
+				Ui.Click(wizard, "<< Back");
+				Ui.Click(wizard, "<< Back");
+				Ui.Click(wizard, "Next >>");
+				Ui.Click(wizard, "Next >>");
+
+				Assert.Equal(2, wizard.WizardData.Groups.Count);
+				Assert.Same(first.Group, wizard.WizardData.Groups[0]);
+				Assert.Same(second.Group, wizard.WizardData.Groups[1]);
+				Assert.Single(first.Group.Stages);
+				Assert.Single(second.Group.Stages);
+			}
+		}
+
+		private string WriteFile(string relative, string text)
+		{
+			string path = Path.Combine(_dir, relative);
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllText(path, text);
+			return path;
+		}
+
+		/// <summary>A wizard of Confirm, Work, Done and Incomplete with the group queued; Next starts the work.</summary>
+		private static Wizard WorkWizard(Group group)
+		{
+			Wizard wizard = new Wizard();
+			wizard.Steps.Add("Confirm", new ConfirmStep(), "Work");
+			wizard.Steps.Add("Work", new WorkStep(), "Done", "Confirm");
+			wizard.Steps.Add("Done", new FinishStep());
+			wizard.Steps.Add("Incomplete", new IncompleteStep());
+			wizard.IncompleteStep = "Incomplete";
+			wizard.WizardData.Groups.Add("files", group);
+			return wizard;
+		}
+
+		[Fact]
+		public void Work_copies_files_and_folders_after_confirm_lists_them()
+		{
+			string source = WriteFile(@"source/a.txt", "new a");
+			WriteFile(@"source/tree/sub/c.txt", "c");
+			string target = Path.Combine(_dir, "target");
+
+			Group group = new Group("Files");
+			Stage copy = new CopyFileStage("Copy files");
+			copy.Tasks.Add("a", new CopyFileTask(source, Path.Combine(target, "a.txt")));
+			group.Stages.Add("copy", copy);
+			group.Stages.Add("tree", new CopyFolderStage(Path.Combine(_dir, "source/tree"), Path.Combine(target, "tree")));
+
+			using (Wizard wizard = WorkWizard(group))
+			{
+				wizard.Show();
+				string summary = Ui.Find<TextBox>(wizard.ActiveStep).Text;
+				Assert.Contains("Files", summary);
+				Assert.Contains("Copy files", summary);
+				Assert.Contains("Copy file 'a.txt'", summary);
+
+				Ui.Click(wizard, "Next >>");
+				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
+
+				Assert.Equal("Done", KeyOf(wizard));
+				Assert.Equal("new a", File.ReadAllText(Path.Combine(target, "a.txt")));
+				Assert.Equal("c", File.ReadAllText(Path.Combine(target, "tree/sub/c.txt")));
+			}
+		}
+
+		[Fact]
+		public void A_failing_task_rolls_back_every_executed_task_and_leaves_earlier_files_as_they_were()
+		{
+			string target = Path.Combine(_dir, "target");
+			string existing = WriteFile(@"target/a.txt", "old a");
+			Group group = new Group("Files");
+			Stage copy = new CopyFileStage("Copy files", true, false);
+			copy.Tasks.Add("a", new CopyFileTask(WriteFile(@"source/a.txt", "new a"), existing));
+			copy.Tasks.Add("b", new CopyFileTask(WriteFile(@"source/b.txt", "b"), Path.Combine(target, "b.txt")));
+			copy.Tasks.Add("missing", new CopyFileTask(Path.Combine(_dir, "source/missing.txt"), Path.Combine(target, "missing.txt")));
+			group.Stages.Add("copy", copy);
+
+			using (Wizard wizard = WorkWizard(group))
+			using (DialogAnswerer answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null, wizard))
+			{
+				wizard.Show();
+				Ui.Click(wizard, "Next >>");
+				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
+
+				Assert.Equal("Incomplete", KeyOf(wizard));
+				Assert.Contains(answerer.Seen, text => text.Contains("Source file was not found."));
+				Assert.Equal("old a", File.ReadAllText(existing));
+				Assert.False(File.Exists(Path.Combine(target, "b.txt")));
+			}
+		}
+	}
+}
