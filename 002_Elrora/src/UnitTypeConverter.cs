@@ -154,7 +154,7 @@ namespace Elrora
 					switch (destination)
 					{
 						case Units.Meters:
-							return value * 1f / 1000f;
+							return value * 1f / 100f;
 
 						case Units.Millimeters:
 							return value * 10f;
@@ -382,7 +382,7 @@ namespace Elrora
 							return (value * 2.54f) * 1f / 1000f;
 
 						case Units.Kilometers:
-							return (value * 2.54f) * 1f / 10000000f;
+							return (value * 2.54f) * 1f / 100000000f;
 
 						case Units.Meters:
 							return (value * 2.54f) * 1f / 100000f;

@@ -111,6 +111,7 @@ namespace Elrora
 				_updatesDoc.Load("http://www.downloads.example/Download.aspx?file=Downloads.xml");
 			}
 			catch (XmlException) { }
+			catch (System.Net.WebException) { }
 		}
 
 		bool CheckUpdatesNeeded()

@@ -87,7 +87,7 @@ namespace Elrora.Windows.Forms.Wizard
 				File.Copy(Assembly, actualAssembly, true);
 			}
 
-			ProcessStartInfo startInfo = new ProcessStartInfo(string.Format("\"{0}gacutil.exe\"", RuntimeEnvironment.GetRuntimeDirectory()), string.Format("/nologo /i \"{0}\"", actualAssembly));
+			ProcessStartInfo startInfo = new ProcessStartInfo(Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), "gacutil.exe"), string.Format("/nologo /i \"{0}\"", actualAssembly));
 			startInfo.RedirectStandardOutput = true;startInfo.UseShellExecute = false;
 			startInfo.CreateNoWindow = true;
 

@@ -65,10 +65,7 @@ namespace Elrora.Windows.Forms.Wizard
 		{
 			// Create a new process to execute gacutil
 			ProcessStartInfo psi = new ProcessStartInfo(
-				String.Format(
-							"\"{0}gacutil.exe\"",
-							RuntimeEnvironment.GetRuntimeDirectory()
-							),
+				Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), "gacutil.exe"),
 				String.Format(
 							"/nologo /u \"{0}\"",
 							Assembly.Replace("\"", "")

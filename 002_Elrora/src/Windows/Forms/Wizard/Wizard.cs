@@ -524,11 +524,13 @@ namespace Elrora.Windows.Forms.Wizard
 				}
 
 				string prevKey = ActiveStep != null ? Steps.KeyOf(ActiveStep) : "";
-				MoveTo(ActiveStep.NextStep);
 				// A step whose PreviousStep is the marker AUTO takes its back link from the step
-				// it was reached from, so one step can follow several others.
-				if (ActiveStep.PreviousStep == "AUTO")
-					ActiveStep.PreviousStep = prevKey;
+				// it is reached from, so one step can follow several others. The link is set
+				// before the step shows, so the buttons its show hook sets are kept.
+				WizardStep next = ActiveStep.NextStep == null ? null : Steps[ActiveStep.NextStep];
+				if (next != null && next.PreviousStep == "AUTO")
+					next.PreviousStep = prevKey;
+				MoveTo(ActiveStep.NextStep);
 				OnNext(EventArgs.Empty);
 			}
 		}
