@@ -1,0 +1,34 @@
+/*
+ * Stand-in for the Windows sign-in calls of Elrora's PromptForCredentials, which Linux lacks:
+ * advapi32's LogonUser and kernel32's GetLastError. Elrora.dll.config maps both DLLs to this
+ * library under Mono. A user known to this machine's user database logs on, and the token handed
+ * back is the user's id, which Mono's WindowsIdentity takes as a uid; any other name is refused
+ * with ERROR_LOGON_FAILURE. It reads no password store, so the password is not checked.
+ * Built with gcc by Elrora's build (002_Elrora/src/Elrora.csproj).
+ */
+#include <pwd.h>
+#include <stddef.h>
+
+#define ERROR_LOGON_FAILURE 1326
+
+static __thread int last_error = 0;
+
+int LogonUser(const char *username, const char *domain, const char *password,
+	int logonType, int logonProvider, int *token)
+{
+	struct passwd *user = username != NULL && username[0] != '\0' ? getpwnam(username) : NULL;
+
+	if (user == NULL)
+	{
+		last_error = ERROR_LOGON_FAILURE;
+		return 0;
+	}
+	*token = (int)user->pw_uid;
+	last_error = 0;
+	return 1;
+}
+
+int GetLastError(void)
+{
+	return last_error;
+}
