@@ -37,7 +37,13 @@ namespace Elrora.Tests
 		[Fact]
 		public void InputBox_returns_the_text_typed_on_OK_and_null_on_Cancel()
 		{
-			using (new DialogAnswerer(f => { Ui.Find<TextBox>(f).Text = "typed"; return f.Text == "Name" ? "OK" : "Cancel"; }))
+			using (new DialogAnswerer(f =>
+			{
+				if (!(f is InputBox))
+					return null;
+				Ui.Find<TextBox>(f).Text = "typed";
+				return f.Text == "Name" ? "OK" : "Cancel";
+			}))
 			{
 				Assert.Equal("typed", InputBox.Show(null, "Your name?", "Name", "initial"));
 				Assert.Null(InputBox.Show(null, "Your name?", "Other", "initial"));
@@ -53,6 +59,8 @@ namespace Elrora.Tests
 			bool toAllEnabled = true;
 			using (DialogAnswerer answerer = new DialogAnswerer(f =>
 			{
+				if (!(f is CopyFilePrompt))
+					return null;
 				existingTop = Ui.Find<Label>(f, l => l.Text.StartsWith("1.5 KB")).Top;
 				newTop = Ui.Find<Label>(f, l => l.Text.StartsWith("0.5 KB")).Top;
 				withThisOneTop = Ui.Find<Label>(f, l => l.Text == "with this one?").Top;
@@ -80,6 +88,8 @@ namespace Elrora.Tests
 			{
 				// Down the tree from the desktop through My Computer to the folder, as a user clicks.
 				TreeView tree = Ui.Find<TreeView>(f);
+				if (tree == null)
+					return null;
 				TreeNode node = tree.Nodes[0];
 				while ((string)node.Tag != chosen)
 				{
@@ -100,7 +110,7 @@ namespace Elrora.Tests
 		[Fact]
 		public void PromptForCredentials_logs_a_known_local_user_on_and_refuses_others()
 		{
-			using (new DialogAnswerer(f => "OK"))
+			using (new DialogAnswerer(f => f is PromptForCredentials ? "OK" : null))
 			{
 				WindowsIdentity identity = PromptForCredentials.PromptAndLogon(Environment.UserName, "secret", "", false);
 				Assert.Equal(Environment.UserName, identity.Name);
@@ -118,7 +128,7 @@ namespace Elrora.Tests
 			using (new DialogAnswerer(f =>
 			{
 				text = Ui.TextOf(f);
-				if (!text.Contains("N/A"))
+				if (!(f is AboutForm) || !text.Contains("N/A"))
 					return null;
 				ListViewItem item = Ui.Find<ListView>(f).Items.Cast<ListViewItem>().First(i => i.Text == "Elrora");
 				elrora = item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
@@ -254,7 +264,10 @@ namespace Elrora.Tests
 
 				using (new DialogAnswerer(f =>
 				{
-					Ui.Find<ComboBox>(f, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = chosen;
+					ComboBox name = Ui.Find<ComboBox>(f, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+					if (name == null)
+						return null;
+					name.Text = chosen;
 					return "Open";
 				}, wizard))
 				{
