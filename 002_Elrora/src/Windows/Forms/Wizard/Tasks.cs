@@ -578,6 +578,9 @@ namespace Elrora.Windows.Forms.Wizard
 			if (!Directory.Exists(source))
 			{ throw new DirectoryNotFoundException(String.Format("'{0}' does not exist.", source)); }
 
+			// a folder made by the copy is removed again on roll back
+			if (!Directory.Exists(destination)) { Tasks.Add(destination, new CreateFolderTask(destination)); }
+
 			foreach (string folder in Directory.GetDirectories(source))
 			{
 				AddFolder(source + @"\" + System.IO.Path.GetFileName(folder), destination + @"\" + System.IO.Path.GetFileName(folder));
