@@ -68,6 +68,22 @@ namespace AspNetHost
 				return path.Length > app.Length ? path.Substring(app.Length + 1) : "";
 			}
 
+			// SimpleWorkerRequest takes the first segment of the page for the file, so the paths are
+			// given here, for pages in subfolders too: the path info follows the first segment that
+			// names a file ("dir/page.aspx/more" gives "/more").
+			public override string GetUriPath() { return _request.Path; }
+			public override string GetFilePath() { return _request.Path.Substring(0, _request.Path.Length - GetPathInfo().Length); }
+			public override string GetFilePathTranslated() { return Path.Combine(HttpRuntime.AppDomainAppPath, PageOf(GetFilePath())); }
+
+			public override string GetPathInfo()
+			{
+				string page = PageOf(_request.Path);
+				for (int i = page.IndexOf('/'); i > -1; i = page.IndexOf('/', i + 1))
+					if (File.Exists(Path.Combine(HttpRuntime.AppDomainAppPath, page.Substring(0, i))))
+						return page.Substring(i);
+				return "";
+			}
+
 			public override string GetHttpVerbName() { return _request.Method; }
 			public override string GetHttpVersion() { return _request.Protocol; }
 			public override string GetRawUrl() { return _request.Query.Length == 0 ? _request.Path : _request.Path + "?" + _request.Query; }
