@@ -15,7 +15,6 @@ using System.Collections;
 using Elrora.Licensing;
 using Elrora.WebSkin;
 using Elrora.WebSkin.Design.WebControls;
-using Elrora.WebSkin.UI;
 using Elrora.Web.UI;
 
 namespace Elrora.WebSkin.WebControls

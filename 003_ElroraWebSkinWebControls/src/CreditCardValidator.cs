@@ -21,17 +21,17 @@ namespace Elrora.WebSkin.WebControls
 		/// </summary>
 		public CreditCardValidator()
 		{
-			ValidTypes = CreditCardType.VISA | CreditCardType.AMERICAN_EXPRESS |
-				CreditCardType.MASTER_CARD | CreditCardType.DISCOVER | CreditCardType.JCB |
-				CreditCardType.DINERS;
+			ValidTypes = CreditCardType.Visa | CreditCardType.AmericanExpress |
+				CreditCardType.MasterCard | CreditCardType.Discover | CreditCardType.Jcb |
+				CreditCardType.DinersClub;
 		}
 
 		/// <summary>
 		/// Gets or sets the combination of <see cref="T:CreditCardType"/> values that determines which 
 		/// types of credit cards are valid.
 		/// </summary>
-		[DefaultValue(CreditCardType.VISA | CreditCardType.AMERICAN_EXPRESS | CreditCardType.MASTER_CARD | 
-			CreditCardType.DISCOVER | CreditCardType.JCB | CreditCardType.DINERS)]
+		[DefaultValue(CreditCardType.Visa | CreditCardType.AmericanExpress | CreditCardType.MasterCard | 
+			CreditCardType.Discover | CreditCardType.Jcb | CreditCardType.DinersClub)]
 		[Category("Behavior")]
 		[Description("Combination of CreditCardType values that determine which credit card types are valid.")]
 		public CreditCardType ValidTypes

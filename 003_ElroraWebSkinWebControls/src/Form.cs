@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Elrora.Licensing;
-using Elrora.Logging;
 using Elrora.Web.UI;
 using Elrora.WebSkin.Design.WebControls;
 

@@ -9,7 +9,6 @@ using System.Web.UI.Design;
 using System.Xml;
 using System.Xml.Xsl;
 using Elrora.Licensing;
-using Elrora.Logging;
 using Elrora.Web.UI;
 using Elrora.Web.UI.WebControls;
 using Elrora.WebSkin.Design.WebControls;
