@@ -31,13 +31,13 @@
 			<p>
 				<asp:Label ID="NameLabel" runat="server" AssociatedControlID="Name" Text="Name" />
 				<asp:TextBox ID="Name" runat="server" />
-				<webskin:CustomValidator ID="NameValidator" runat="server" ControlToValidate="Name"
+				<webskin:CustomValidator ID="NameValidator" runat="server" ControlToValidate="Name" ControlToValidateLabel="NameLabel"
 					OnServerValidate="NameServerValidate" ErrorMessage="Please enter your name." />
 			</p>
 			<p>
 				<asp:Label ID="CardLabel" runat="server" AssociatedControlID="Card" Text="Card number" />
 				<asp:TextBox ID="Card" runat="server" />
-				<webskin:CreditCardValidator ID="CardValidator" runat="server" ControlToValidate="Card"
+				<webskin:CreditCardValidator ID="CardValidator" runat="server" ControlToValidate="Card" ControlToValidateLabel="CardLabel"
 					ErrorMessage="Please enter a valid card number." />
 			</p>
 			<p>
@@ -45,8 +45,8 @@
 				<asp:TextBox ID="Email" runat="server" />
 				<asp:Label ID="ConfirmLabel" runat="server" AssociatedControlID="Confirm" Text="Confirm e-mail" />
 				<asp:TextBox ID="Confirm" runat="server" />
-				<webskin:CompareValidator ID="ConfirmValidator" runat="server" ControlToValidate="Confirm"
-					ControlToCompare="Email" ErrorMessage="The e-mail addresses differ." />
+				<webskin:CompareValidator ID="ConfirmValidator" runat="server" ControlToValidate="Confirm" ControlToValidateLabel="ConfirmLabel"
+					ControlToCompare="Email" ControlToCompareLabel="EmailLabel" ErrorMessage="The e-mail addresses differ." />
 			</p>
 			<asp:Button ID="Submit" runat="server" Text="Submit" OnClick="SubmitClick" />
 			<asp:Label ID="Result" runat="server" EnableViewState="false" />
