@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web.UI.WebControls;
+using Elrora.WebSkin;
+using Xunit;
+
+namespace Elrora.Tests
+{
+	/// <summary>
+	/// ExampleSkinnedPage.aspx served from an application folder made as Setup makes it: the WebSkin
+	/// folder with [AppPath] replaced and the assemblies in its bin.
+	/// </summary>
+	public class WebSkinTests
+	{
+		private static string _url;
+
+		private static string AppUrl
+		{
+			get
+			{
+				lock (typeof(WebSkinTests))
+				{
+					if (_url == null)
+					{
+						string app = Path.Combine(Path.GetTempPath(), "webskin-" + Guid.NewGuid().ToString("N"));
+						Copy(Path.Combine(TestHost.RepoRoot, "003_ElroraWebSkinWebControls", "WebSkin"), app);
+						foreach (string dll in new string[] { "Elrora.dll", "Elrora.WebSkin.dll", "Elrora.Licensing.dll" })
+							Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(app, "bin", dll));
+						foreach (string file in Directory.GetFiles(Path.Combine(app, "Skins"), "*.xml", SearchOption.AllDirectories))
+							File.WriteAllText(file, File.ReadAllText(file).Replace("[AppPath]", "/webskin/"));
+						File.WriteAllText(Path.Combine(app, "Misplaced.aspx"), "<%@ Page Language=\"C#\" %>\n"
+							+ "<%@ Register TagPrefix=\"webskin\" Namespace=\"Elrora.WebSkin.WebControls\" Assembly=\"Elrora.WebSkin\" %>\n"
+							+ "<webskin:Content runat=\"server\" Target=\"Nowhere\">text</webskin:Content>\n");
+						_url = TestHost.Serve("/webskin", app);
+					}
+					return _url;
+				}
+			}
+		}
+
+		private static void Copy(string from, string to)
+		{
+			if (File.Exists(from))
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(from, to);
+				return;
+			}
+			foreach (string entry in Directory.GetFileSystemEntries(from))
+				Copy(entry, Path.Combine(to, Path.GetFileName(entry)));
+		}
+
+		private static string Post(string name, string card, string email, string confirm)
+		{
+			using (WebClient client = new WebClient())
+			{
+				string page = client.DownloadString(AppUrl + "ExampleSkinnedPage.aspx");
+				NameValueCollection form = new NameValueCollection();
+				foreach (Match hidden in Regex.Matches(page, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+					form[hidden.Groups[1].Value] = hidden.Groups[2].Value;
+				form["Name"] = name;
+				form["Card"] = card;
+				form["Email"] = email;
+				form["Confirm"] = confirm;
+				form["Submit"] = "Submit";
+				return Encoding.UTF8.GetString(client.UploadValues(AppUrl + "ExampleSkinnedPage.aspx", form));
+			}
+		}
+
+		[Fact]
+		public void Content_is_placed_on_its_target_in_priority_order()
+		{
+			string page = new WebClient().DownloadString(AppUrl + "ExampleSkinnedPage.aspx");
+
+			int first = page.IndexOf("First on Top");
+			Assert.True(first > 0 && first < page.IndexOf("Second on Top"));
+			Assert.True(page.IndexOf("Second on Top") < page.IndexOf("class=\"Generic\""));
+		}
+
+		[Fact]
+		public void Content_off_any_target_fails_the_page()
+		{
+			WebException e = Assert.Throws<WebException>(() => new WebClient().DownloadString(AppUrl + "Misplaced.aspx"));
+			Assert.Equal(HttpStatusCode.InternalServerError, ((HttpWebResponse) e.Response).StatusCode);
+			Assert.Contains("ElroraException", new StreamReader(e.Response.GetResponseStream()).ReadToEnd());
+		}
+
+		[Fact]
+		public void Generic_is_rendered_by_the_skin_template_from_its_xml()
+		{
+			string page = new WebClient().DownloadString(AppUrl + "ExampleSkinnedPage.aspx");
+
+			Assert.Contains("<h2>Welcome</h2>", page);
+			Assert.Contains("rendered by the skin's Generic template", page);
+			Assert.Contains("href=\"/webskin/Skins/Default/Skin.css\"", page);
+		}
+
+		[Fact]
+		public void The_validators_accept_good_input_and_report_bad_input_on_postback()
+		{
+			string good = Post("Ann", "4111 1111 1111 1111", "ann@example.com", "ann@example.com");
+			Assert.Contains("The form is valid.", good);
+			Assert.DoesNotContain("Please enter", good);
+
+			string bad = Post("", "4111 1111 1111 1112", "ann@example.com", "bob@example.com");
+			Assert.DoesNotContain("The form is valid.", bad);
+			Assert.Contains("Please enter your name.", bad);
+			Assert.Contains("Please enter a valid card number.", bad);
+			Assert.Contains("The e-mail addresses differ.", bad);
+		}
+
+		[Fact]
+		public void Card_numbers_need_their_format_check_digit_and_an_allowed_type()
+		{
+			Assert.True(StringUtility.ValidateCreditCard("4111-1111-1111-1111", CreditCardType.Visa));
+			Assert.False(StringUtility.ValidateCreditCard("4111 1111 1111 1112", CreditCardType.Visa));
+			Assert.False(StringUtility.ValidateCreditCard("4111 1111 1111 111x", CreditCardType.Visa));
+			Assert.False(StringUtility.ValidateCreditCard("41111", CreditCardType.Visa));
+			Assert.True(StringUtility.ValidateCreditCard("378282246310005", CreditCardType.AmericanExpress));
+			Assert.False(StringUtility.ValidateCreditCard("378282246310005", CreditCardType.Visa | CreditCardType.MasterCard));
+			Assert.True(StringUtility.ValidateCreditCard("5555555555554444", CreditCardType.MasterCard));
+			Assert.True(StringUtility.ValidateCreditCard("30569309025904", CreditCardType.DinersClub));
+			Assert.True(StringUtility.ValidateCreditCard("30569309025904", CreditCardType.CarteBlanche));
+			Assert.False(StringUtility.ValidateCreditCard("9999999999999995", CreditCardType.Any));
+			Assert.True(StringUtility.ValidateCreditCard("9999999999999995", CreditCardType.Other));
+		}
+
+		/// <summary>Reaches the comparison of the validators.</summary>
+		private class Comparison : Elrora.WebSkin.WebControls.CompareValidator
+		{
+			public static bool Run(string left, string right, ValidationCompareOperator op, ValidationDataType type, bool content = true)
+			{
+				return Compare(left, right, op, type, content);
+			}
+		}
+
+		[Fact]
+		public void Values_are_compared_as_their_type_and_strings_by_content_unless_told_otherwise()
+		{
+			Assert.True(Comparison.Run("007", "7", ValidationCompareOperator.Equal, ValidationDataType.Integer));
+			Assert.True(Comparison.Run("9", "10", ValidationCompareOperator.LessThan, ValidationDataType.Integer));
+			Assert.False(Comparison.Run("9", "10", ValidationCompareOperator.LessThan, ValidationDataType.String));
+			Assert.False(Comparison.Run("x", null, ValidationCompareOperator.DataTypeCheck, ValidationDataType.Integer));
+			Assert.False(Comparison.Run("Ann", "ann", ValidationCompareOperator.Equal, ValidationDataType.String));
+			Assert.True(Comparison.Run("Ann", "ann", ValidationCompareOperator.Equal, ValidationDataType.String, false));
+		}
+	}
+}
