@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Elrora.Windows.Forms.Wizard;
 using Microsoft.Win32;
 using Xunit;
 
@@ -60,12 +59,12 @@ namespace Elrora.Tests
 		}
 
 		/// <summary>Enters the base URL and the root, passing Welcome, WebSite and ApplicationRoot.</summary>
-		private void EnterSite(string url, string root)
+		private void EnterSite(string url)
 		{
 			Next();
 			Ui.Find<TextBox>(_setup.ActiveStep, t => !t.ReadOnly).Text = url;
 			Next();
-			Ui.Find<TextBox>(_setup.ActiveStep).Text = root;
+			Ui.Find<TextBox>(_setup.ActiveStep).Text = _root;
 			Next();
 		}
 
@@ -97,13 +96,14 @@ namespace Elrora.Tests
 		public void Adds_the_product_to_the_application_and_reaches_finish()
 		{
 			string vs = Path.Combine(_dir, "PublicAssemblies");
+			// Mono's registry keeps HKLM under MONO_REGISTRY_PATH, read when the registry is first used.
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(_dir, "registry"));
 			using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\VisualStudio\7.0\AssemblyFolders\PublicAssemblies"))
 				key.SetValue(null, vs);
 			string license = Path.Combine(_dir, "License.lic");
 			File.WriteAllText(license, "licence");
 
-			EnterSite("http://localhost/WebApplication1", _root);
+			EnterSite("http://localhost/WebApplication1");
 			Choose("VisualStudio.NET");
 			Next();
 			Choose("Production License");
@@ -147,7 +147,7 @@ namespace Elrora.Tests
 			Assert.NotEqual(0, TestHost.Host.Port);
 			string[] before = Tree(_root);
 
-			EnterSite("http://localhost/", _root);
+			EnterSite("http://localhost/");
 			Choose("None");
 			Next();
 			Next();
