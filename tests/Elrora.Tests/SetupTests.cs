@@ -16,7 +16,7 @@ namespace Elrora.Tests
 		private readonly string _dir = Path.Combine(Path.GetTempPath(), "setup-" + Guid.NewGuid().ToString("N"));
 		private readonly string _root;
 		private readonly string _cwd = Environment.CurrentDirectory;
-		private readonly Setup.Setup _setup = new Setup.Setup();
+		private readonly Setup.Setup _setup;
 		private readonly DialogAnswerer _answerer;
 
 		public SetupTests()
@@ -25,6 +25,9 @@ namespace Elrora.Tests
 			Directory.CreateDirectory(Path.Combine(_root, "bin"));
 			File.WriteAllText(Path.Combine(_root, "Default.aspx"), "<%@ Page %>");
 			Environment.CurrentDirectory = Package;
+			// Ui is set up first, so the wizard leaves no Windows Forms context on this pool thread.
+			Ui.PumpUntil(() => true);
+			_setup = new Setup.Setup();
 			_answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null, _setup);
 			_setup.Show();
 		}

@@ -14,6 +14,16 @@ namespace Elrora.Tests
 	/// </summary>
 	internal static class Ui
 	{
+		/// <summary>
+		/// Controls made from now on install no Windows Forms context on their thread. A pool thread that
+		/// showed a dialog (a work step's message) would keep it, and Mono's web requests whose
+		/// continuations later run there would post to a pump that never comes.
+		/// </summary>
+		static Ui()
+		{
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+		}
+
 		/// <summary>Pumps messages until done() holds, and fails after the timeout.</summary>
 		public static void PumpUntil(Func<bool> done, int seconds = 60)
 		{
