@@ -1,7 +1,6 @@
 using System;
-using System.Collections.Specialized;
 using System.IO;
-using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web.UI.WebControls;
@@ -54,27 +53,41 @@ namespace Elrora.Tests
 				Copy(entry, Path.Combine(to, Path.GetFileName(entry)));
 		}
 
+		/// <summary>
+		/// Requests the page from the host as a browser does, over a blocking socket: under Mono,
+		/// HttpWebRequest's answers sometimes go unread once forms tests have run in the process.
+		/// Returns the status line and the body.
+		/// </summary>
+		private static string Request(string page, string form = null)
+		{
+			Uri url = new Uri(AppUrl + page);
+			using (TcpClient client = new TcpClient("127.0.0.1", url.Port))
+			using (NetworkStream stream = client.GetStream())
+			{
+				string head = (form == null ? "GET " : "POST ") + url.AbsolutePath + " HTTP/1.0\r\nHost: 127.0.0.1\r\n";
+				if (form != null)
+					head += "Content-Type: application/x-www-form-urlencoded\r\nContent-Length: " + form.Length + "\r\n";
+				byte[] bytes = Encoding.ASCII.GetBytes(head + "\r\n" + form);
+				stream.Write(bytes, 0, bytes.Length);
+				string answer = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
+				return answer.Substring(0, answer.IndexOf('\r')) + answer.Substring(answer.IndexOf("\r\n\r\n"));
+			}
+		}
+
 		private static string Post(string name, string card, string email, string confirm)
 		{
-			using (WebClient client = new WebClient())
-			{
-				string page = client.DownloadString(AppUrl + "ExampleSkinnedPage.aspx");
-				NameValueCollection form = new NameValueCollection();
-				foreach (Match hidden in Regex.Matches(page, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
-					form[hidden.Groups[1].Value] = hidden.Groups[2].Value;
-				form["Name"] = name;
-				form["Card"] = card;
-				form["Email"] = email;
-				form["Confirm"] = confirm;
-				form["Submit"] = "Submit";
-				return Encoding.UTF8.GetString(client.UploadValues(AppUrl + "ExampleSkinnedPage.aspx", form));
-			}
+			StringBuilder form = new StringBuilder();
+			foreach (Match hidden in Regex.Matches(Request("ExampleSkinnedPage.aspx"), "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+				form.Append(hidden.Groups[1].Value + "=" + Uri.EscapeDataString(hidden.Groups[2].Value) + "&");
+			form.Append("Name=" + Uri.EscapeDataString(name) + "&Card=" + Uri.EscapeDataString(card));
+			form.Append("&Email=" + Uri.EscapeDataString(email) + "&Confirm=" + Uri.EscapeDataString(confirm) + "&Submit=Submit");
+			return Request("ExampleSkinnedPage.aspx", form.ToString());
 		}
 
 		[Fact]
 		public void Content_is_placed_on_its_target_in_priority_order()
 		{
-			string page = new WebClient().DownloadString(AppUrl + "ExampleSkinnedPage.aspx");
+			string page = Request("ExampleSkinnedPage.aspx");
 
 			int first = page.IndexOf("First on Top");
 			Assert.True(first > 0 && first < page.IndexOf("Second on Top"));
@@ -84,15 +97,16 @@ namespace Elrora.Tests
 		[Fact]
 		public void Content_off_any_target_fails_the_page()
 		{
-			WebException e = Assert.Throws<WebException>(() => new WebClient().DownloadString(AppUrl + "Misplaced.aspx"));
-			Assert.Equal(HttpStatusCode.InternalServerError, ((HttpWebResponse) e.Response).StatusCode);
-			Assert.Contains("ElroraException", new StreamReader(e.Response.GetResponseStream()).ReadToEnd());
+			string page = Request("Misplaced.aspx");
+
+			Assert.StartsWith("HTTP/1.0 500 ", page);
+			Assert.Contains("ElroraException", page);
 		}
 
 		[Fact]
 		public void Generic_is_rendered_by_the_skin_template_from_its_xml()
 		{
-			string page = new WebClient().DownloadString(AppUrl + "ExampleSkinnedPage.aspx");
+			string page = Request("ExampleSkinnedPage.aspx");
 
 			Assert.Contains("<h2>Welcome</h2>", page);
 			Assert.Contains("rendered by the skin's Generic template", page);
