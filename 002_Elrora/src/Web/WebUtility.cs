@@ -1219,7 +1219,7 @@ form.ClientID, form.UniqueID));
 				{
 					dump.AppendFormat(
 						"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>\n",
-						i % 2 == 0 ? "2" : "");
+						i % 2 == 0 ? "2" : "", key);
 					
 					dump.Append("<table cellspacing=0>\n");
 					foreach (string ckey in Request.Cookies[key].Values)

@@ -319,7 +319,7 @@ namespace Elrora.Web.UI
 				environmentwriter.WriteEndElement();
 				return writer.ToString();
 			}
-			return "<Path />**as;df j</>";
+			return "<Path />";
 		}
 	
 	}

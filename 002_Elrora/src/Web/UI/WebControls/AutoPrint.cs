@@ -56,6 +56,7 @@ namespace Elrora.Web.UI.WebControls
 			{
 				const string sPrintStuff =
 					"<script language=\"JavaScript\">\r\n" +
+					"var BrowserIs = { IE4Up: navigator.appName == \"Microsoft Internet Explorer\" && parseInt( navigator.appVersion ) >= 4 };\r\n" +
 					"function _autoPrint_Print()\r\n" +
 					"{\r\n" +
 					"    function stopError() {\r\n" +

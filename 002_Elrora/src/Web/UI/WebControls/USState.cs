@@ -51,6 +51,8 @@ namespace Elrora.Web.UI.WebControls
 
 			if( !Page.IsPostBack || !EnableViewState )
 			{
+				// Tracked from here, so the list is kept in view state for the postbacks.
+				TrackViewState();
          		Items.Clear();
          		Items.Add( new ListItem( "", "" ) );
          		Items.Add( new ListItem( "Alabama", "AL" ) );
