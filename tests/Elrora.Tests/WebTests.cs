@@ -1,0 +1,186 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Elrora.Web;
+using Elrora.Web.UI;
+using Xunit;
+using WebUtility = Elrora.Web.WebUtility;
+
+namespace Elrora.Tests
+{
+	/// <summary>
+	/// Requests the pages of 002_Elrora/WebExample, copied to a temp folder with Elrora's DLLs in its bin,
+	/// as the ASP.NET host serves them.
+	/// </summary>
+	public class WebTests
+	{
+		private static string _folder;
+		private static string _url;
+
+		private static string App
+		{
+			get
+			{
+				if (_url == null)
+				{
+					_folder = Path.Combine(Path.GetTempPath(), "webexample-" + Guid.NewGuid().ToString("N"));
+					Copy(Path.Combine(TestHost.RepoRoot, "002_Elrora", "WebExample"), _folder);
+					Directory.CreateDirectory(Path.Combine(_folder, "bin"));
+					foreach (string dll in new string[] { "Elrora.dll", "Elrora.Licensing.dll" })
+						File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(_folder, "bin", dll));
+					AppDomain.CurrentDomain.ProcessExit += delegate { try { Directory.Delete(_folder, true); } catch (IOException) { } };
+					_url = TestHost.Serve("/webexample", _folder);
+				}
+				return _url;
+			}
+		}
+
+		private static void Copy(string from, string to)
+		{
+			Directory.CreateDirectory(to);
+			foreach (string file in Directory.GetFiles(from))
+				File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+			foreach (string dir in Directory.GetDirectories(from))
+				if (Path.GetFileName(dir) != "bin")
+					Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+		}
+
+		private class Answer
+		{
+			public int Status;
+			public WebHeaderCollection Headers;
+			public string Body;
+		}
+
+		/// <summary>Requests the page; a form body makes it a POST.</summary>
+		private static Answer Request(string page, string form = null, string cookie = null)
+		{
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(App + page);
+			if (cookie != null)
+				request.Headers["Cookie"] = cookie;
+			if (form != null)
+			{
+				byte[] body = Encoding.ASCII.GetBytes(form);
+				request.Method = "POST";
+				request.ContentType = "application/x-www-form-urlencoded";
+				request.ContentLength = body.Length;
+				using (Stream stream = request.GetRequestStream())
+					stream.Write(body, 0, body.Length);
+			}
+			HttpWebResponse response;
+			try { response = (HttpWebResponse)request.GetResponse(); }
+			catch (WebException ex) when (ex.Response != null) { response = (HttpWebResponse)ex.Response; }
+			using (response)
+			using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+				return new Answer { Status = (int)response.StatusCode, Headers = response.Headers, Body = reader.ReadToEnd() };
+		}
+
+		private static string Hidden(string page, string name)
+		{
+			return HttpUtility.UrlEncode(Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value);
+		}
+
+		[Fact]
+		public void An_unhandled_error_writes_its_report_to_the_log_folder()
+		{
+			Answer answer = Request("Download.aspx?file=missing.txt");
+
+			Assert.Equal(500, answer.Status);
+			string[] reports = Directory.GetFiles(Path.Combine(_folder, "logs"), "Error-*.html");
+			string report = Array.Find(reports, delegate(string r) { return File.ReadAllText(r).Contains("'missing.txt' does not exist"); });
+			Assert.NotNull(report);
+			Assert.Contains("<b>Page State</b>", File.ReadAllText(report));
+			Assert.Contains("Details in: " + Path.GetFileName(report), File.ReadAllText(Path.Combine(_folder, "logs", "WebExample.log")));
+		}
+
+		[Fact]
+		public void The_dumps_list_the_request_and_the_cache()
+		{
+			string body = Request("Dump.aspx?q=42", null, "pref=a=1&b=2").Body;
+
+			Assert.Contains("<td valign=top class=DumpItem2>q</td><td class=DumpValue2>42</td>", body);
+			Assert.Contains("<td valign=top class=DumpItem2>pref</td><td class=DumpValue2>\n<table cellspacing=0>", body);
+			Assert.Contains("<td valign=top class=DumpItem2>b</td><td class=DumpValue2>2</td>", body);
+			Assert.Contains("<b>Current Cache</b>", body);
+		}
+
+		[Fact]
+		public void PageContext_gives_the_title_and_the_breadcrumb_path()
+		{
+			string body = Request("Default.aspx").Body;
+
+			Assert.Contains("<title>Default - Elrora Web Example</title>", body);
+			Assert.Contains(HttpUtility.HtmlEncode("<Path><Folder name=\"Home\" url=\"/\" /><Folder name=\"webexample\" url=\"/webexample\" />"
+				+ "<Folder name=\"Default\" url=\"/webexample/Default.aspx\" /></Path>"), body);
+			// Outside a request there is no path to give.
+			Assert.Equal("<Path />", new PageContext().Path);
+		}
+
+		[Fact]
+		public void The_download_page_sends_the_file_named_in_the_query_or_the_path()
+		{
+			foreach (string page in new string[] { "Download.aspx?file=readme.txt", "Download.aspx/readme.txt" })
+			{
+				Answer answer = Request(page);
+				Assert.Equal("attachment;filename=\"readme.txt\"", answer.Headers["Content-disposition"]);
+				Assert.Equal(File.ReadAllText(Path.Combine(_folder, "downloads", "readme.txt")), answer.Body);
+			}
+		}
+
+		[Fact]
+		public void The_controls_emit_their_scripts_and_comment()
+		{
+			string body = Request("Default.aspx").Body;
+
+			Assert.Matches("var BrowserIs = [^\n]*\nfunction _autoPrint_Print", body);
+			Assert.Contains("if( window.top != self ){  window.top.location.replace( self.location ); }", body);
+			Assert.Contains("<!-- Example page in Main -->", body);
+			Assert.Contains("name=\"Name\" id=\"Name\" onkeypress=\";if( event.keyCode == 13 ){ Go.click();return false; }\"", body);
+			Assert.DoesNotContain("Page State", body);
+		}
+
+		[Fact]
+		public void A_postback_keeps_the_address_and_state_and_the_event_target_raises_the_click()
+		{
+			string page = Request("Default.aspx").Body;
+			// What the browser posts when the Enter key's script clicks Go.
+			Answer answer = Request("Default.aspx", "__VIEWSTATE=" + Hidden(page, "__VIEWSTATE") + "&__EVENTVALIDATION=" + Hidden(page, "__EVENTVALIDATION")
+				+ "&Address=10&Address2=0&Address3=0&Address4=7&HomeState=TX&Name=x&Go=Go");
+
+			Assert.Contains("<span id=\"Result\">Clicked: 10.0.0.7 TX</span>", answer.Body);
+			Assert.Contains("name=\"Address4\" maxlength=\"3\" size=\"1\" value=\"7\"", answer.Body);
+			Assert.Contains("<option selected=\"selected\" value=\"TX\">Texas</option>", answer.Body);
+			Assert.DoesNotContain("window.top.location", answer.Body);
+		}
+
+		[Fact]
+		public void Query_editing_and_return_url_follow_their_rules()
+		{
+			Assert.Equal("/a.aspx?x=1", WebUtility.AppendQuery("/a.aspx", "x=1"));
+			Assert.Equal("/a.aspx?y=2&x=1", WebUtility.AppendQuery("/a.aspx?y=2", "x=1"));
+			Assert.Equal("/a.aspx?x=9", WebUtility.SetQuery("/a.aspx", "x", 9));
+			Assert.Equal("/a.aspx?x=9&y=2", WebUtility.SetQuery("/a.aspx?x=1&y=2", "x", 9));
+			Assert.Equal("/a.aspx?x=1&y=9&z=3", WebUtility.SetQuery("/a.aspx?x=1&y=2&z=3", "y", 9));
+			Assert.Equal("/a.aspx?x=1&y=2", WebUtility.SetQuery("/a.aspx?x=1", "y", 2));
+			Assert.Equal("/a.aspx?y=2", WebUtility.RemoveQuery("/a.aspx?x=1&y=2", "x"));
+			Assert.Equal("/a.aspx?x=1", WebUtility.RemoveQuery("/a.aspx?x=1", "y"));
+
+			try
+			{
+				HttpContext.Current = new HttpContext(new HttpRequest("a.aspx", "http://h/a.aspx", "ReturnUrl=%2fb.aspx&flag=&n=x"), new HttpResponse(TextWriter.Null));
+				Assert.Equal("/b.aspx", WebUtility.ReturnUrl);
+				Assert.True(WebUtility.GetQueryOrForm("flag", false));
+				Assert.Equal(5, WebUtility.GetQueryOrForm("n", 5));
+				HttpContext.Current = new HttpContext(new HttpRequest("a.aspx", "http://h/a.aspx", ""), new HttpResponse(TextWriter.Null));
+				Assert.Equal("/Default.aspx", WebUtility.ReturnUrl);
+			}
+			finally
+			{
+				HttpContext.Current = null;
+			}
+		}
+	}
+}
