@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -15,27 +16,35 @@ namespace Elrora.Tests
 	/// Requests the pages of 002_Elrora/WebExample, copied to a temp folder with Elrora's DLLs in its bin,
 	/// as the ASP.NET host serves them.
 	/// </summary>
-	public class WebTests
+	public class WebTests : IClassFixture<WebTests.ExampleApp>
 	{
-		private static string _folder;
-		private static string _url;
-
-		private static string App
+		public sealed class ExampleApp : IDisposable
 		{
-			get
+			public readonly string Folder = Path.Combine(Path.GetTempPath(), "webexample-" + Guid.NewGuid().ToString("N"));
+			public readonly string Url;
+
+			public ExampleApp()
 			{
-				if (_url == null)
-				{
-					_folder = Path.Combine(Path.GetTempPath(), "webexample-" + Guid.NewGuid().ToString("N"));
-					Copy(Path.Combine(TestHost.RepoRoot, "002_Elrora", "WebExample"), _folder);
-					Directory.CreateDirectory(Path.Combine(_folder, "bin"));
-					foreach (string dll in new string[] { "Elrora.dll", "Elrora.Licensing.dll" })
-						File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(_folder, "bin", dll));
-					AppDomain.CurrentDomain.ProcessExit += delegate { try { Directory.Delete(_folder, true); } catch (IOException) { } };
-					_url = TestHost.Serve("/webexample", _folder);
-				}
-				return _url;
+				Copy(Path.Combine(TestHost.RepoRoot, "002_Elrora", "WebExample"), Folder);
+				Directory.CreateDirectory(Path.Combine(Folder, "bin"));
+				foreach (string dll in new string[] { "Elrora.dll", "Elrora.Licensing.dll" })
+					File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(Folder, "bin", dll));
+				Url = TestHost.Serve("/webexample", Folder);
 			}
+
+			public void Dispose()
+			{
+				Directory.Delete(Folder, true);
+			}
+		}
+
+		private readonly string _folder;
+		private readonly string _url;
+
+		public WebTests(ExampleApp app)
+		{
+			_folder = app.Folder;
+			_url = app.Url;
 		}
 
 		private static void Copy(string from, string to)
@@ -55,27 +64,33 @@ namespace Elrora.Tests
 			public string Body;
 		}
 
-		/// <summary>Requests the page; a form body makes it a POST.</summary>
-		private static Answer Request(string page, string form = null, string cookie = null)
+		/// <summary>
+		/// Requests the page over a plain socket (under Mono, HttpWebRequest now and then misses the host's
+		/// answer and times out); a form body makes it a POST.
+		/// </summary>
+		private Answer Request(string page, string form = null, string cookie = null)
 		{
-			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(App + page);
-			if (cookie != null)
-				request.Headers["Cookie"] = cookie;
-			if (form != null)
+			Uri uri = new Uri(_url + page);
+			using (TcpClient client = new TcpClient(uri.Host, uri.Port))
+			using (NetworkStream stream = client.GetStream())
 			{
-				byte[] body = Encoding.ASCII.GetBytes(form);
-				request.Method = "POST";
-				request.ContentType = "application/x-www-form-urlencoded";
-				request.ContentLength = body.Length;
-				using (Stream stream = request.GetRequestStream())
-					stream.Write(body, 0, body.Length);
+				StringBuilder head = new StringBuilder();
+				head.AppendFormat("{0} {1} HTTP/1.0\r\nHost: {2}\r\n", form == null ? "GET" : "POST", uri.PathAndQuery, uri.Authority);
+				if (cookie != null)
+					head.Append("Cookie: " + cookie + "\r\n");
+				if (form != null)
+					head.Append("Content-Type: application/x-www-form-urlencoded\r\nContent-Length: " + form.Length + "\r\n");
+				byte[] bytes = Encoding.ASCII.GetBytes(head + "\r\n" + form);
+				stream.Write(bytes, 0, bytes.Length);
+
+				string text = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
+				int end = text.IndexOf("\r\n\r\n");
+				string[] lines = text.Substring(0, end).Split(new string[] { "\r\n" }, StringSplitOptions.None);
+				Answer answer = new Answer { Status = int.Parse(lines[0].Split(' ')[1]), Headers = new WebHeaderCollection(), Body = text.Substring(end + 4) };
+				for (int i = 1; i < lines.Length; i++)
+					answer.Headers.Add(lines[i]);
+				return answer;
 			}
-			HttpWebResponse response;
-			try { response = (HttpWebResponse)request.GetResponse(); }
-			catch (WebException ex) when (ex.Response != null) { response = (HttpWebResponse)ex.Response; }
-			using (response)
-			using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-				return new Answer { Status = (int)response.StatusCode, Headers = response.Headers, Body = reader.ReadToEnd() };
 		}
 
 		private static string Hidden(string page, string name)
