@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using AspNetHost;
 
 namespace Elrora.Tests
@@ -51,6 +53,52 @@ namespace Elrora.Tests
 		{
 			Host.AddApplication(virtualPath, folder);
 			return "http://127.0.0.1:" + Host.Port + virtualPath.TrimEnd('/') + "/";
+		}
+
+		/// <summary>Copies a folder tree, leaving out a bin folder the host made.</summary>
+		public static void CopyFolder(string from, string to)
+		{
+			Directory.CreateDirectory(to);
+			foreach (string file in Directory.GetFiles(from))
+				File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+			foreach (string dir in Directory.GetDirectories(from))
+				if (Path.GetFileName(dir) != "bin")
+					CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)));
+		}
+
+		public class Answer
+		{
+			public int Status;
+			public WebHeaderCollection Headers;
+			public string Body;
+		}
+
+		/// <summary>
+		/// Requests the URL over a plain socket, as a browser does; a form body makes it a POST.
+		/// </summary>
+		public static Answer Request(string url, string form = null, string cookie = null)
+		{
+			Uri uri = new Uri(url);
+			using (TcpClient client = new TcpClient(uri.Host, uri.Port))
+			using (NetworkStream stream = client.GetStream())
+			{
+				StringBuilder head = new StringBuilder();
+				head.AppendFormat("{0} {1} HTTP/1.0\r\nHost: {2}\r\n", form == null ? "GET" : "POST", uri.PathAndQuery, uri.Authority);
+				if (cookie != null)
+					head.Append("Cookie: " + cookie + "\r\n");
+				if (form != null)
+					head.Append("Content-Type: application/x-www-form-urlencoded\r\nContent-Length: " + form.Length + "\r\n");
+				byte[] bytes = Encoding.ASCII.GetBytes(head + "\r\n" + form);
+				stream.Write(bytes, 0, bytes.Length);
+
+				string text = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
+				int end = text.IndexOf("\r\n\r\n");
+				string[] lines = text.Substring(0, end).Split(new string[] { "\r\n" }, StringSplitOptions.None);
+				Answer answer = new Answer { Status = int.Parse(lines[0].Split(' ')[1]), Headers = new WebHeaderCollection(), Body = text.Substring(end + 4) };
+				for (int i = 1; i < lines.Length; i++)
+					answer.Headers.Add(lines[i]);
+				return answer;
+			}
 		}
 	}
 }

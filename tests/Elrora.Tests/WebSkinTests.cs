@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web.UI.WebControls;
@@ -26,9 +25,10 @@ namespace Elrora.Tests
 					if (_url == null)
 					{
 						string app = Path.Combine(Path.GetTempPath(), "webskin-" + Guid.NewGuid().ToString("N"));
-						Copy(Path.Combine(TestHost.RepoRoot, "003_ElroraWebSkinWebControls", "WebSkin"), app);
+						TestHost.CopyFolder(Path.Combine(TestHost.RepoRoot, "003_ElroraWebSkinWebControls", "WebSkin"), app);
+						Directory.CreateDirectory(Path.Combine(app, "bin"));
 						foreach (string dll in new string[] { "Elrora.dll", "Elrora.WebSkin.dll", "Elrora.Licensing.dll" })
-							Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(app, "bin", dll));
+							File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(app, "bin", dll));
 						foreach (string file in Directory.GetFiles(Path.Combine(app, "Skins"), "*.xml", SearchOption.AllDirectories))
 							File.WriteAllText(file, File.ReadAllText(file).Replace("[AppPath]", "/webskin/"));
 						File.WriteAllText(Path.Combine(app, "Misplaced.aspx"), "<%@ Page Language=\"C#\" %>\n"
@@ -41,37 +41,9 @@ namespace Elrora.Tests
 			}
 		}
 
-		private static void Copy(string from, string to)
-		{
-			if (File.Exists(from))
-			{
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				File.Copy(from, to);
-				return;
-			}
-			foreach (string entry in Directory.GetFileSystemEntries(from))
-				Copy(entry, Path.Combine(to, Path.GetFileName(entry)));
-		}
-
-		/// <summary>
-		/// Requests the page from the host as a browser does, over a blocking socket: under Mono,
-		/// HttpWebRequest's answers sometimes go unread once forms tests have run in the process.
-		/// Returns the status line and the body.
-		/// </summary>
 		private static string Request(string page, string form = null)
 		{
-			Uri url = new Uri(AppUrl + page);
-			using (TcpClient client = new TcpClient("127.0.0.1", url.Port))
-			using (NetworkStream stream = client.GetStream())
-			{
-				string head = (form == null ? "GET " : "POST ") + url.AbsolutePath + " HTTP/1.0\r\nHost: 127.0.0.1\r\n";
-				if (form != null)
-					head += "Content-Type: application/x-www-form-urlencoded\r\nContent-Length: " + form.Length + "\r\n";
-				byte[] bytes = Encoding.ASCII.GetBytes(head + "\r\n" + form);
-				stream.Write(bytes, 0, bytes.Length);
-				string answer = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
-				return answer.Substring(0, answer.IndexOf('\r')) + answer.Substring(answer.IndexOf("\r\n\r\n"));
-			}
+			return TestHost.Request(AppUrl + page, form).Body;
 		}
 
 		private static string Post(string name, string card, string email, string confirm)
@@ -97,10 +69,10 @@ namespace Elrora.Tests
 		[Fact]
 		public void Content_off_any_target_fails_the_page()
 		{
-			string page = Request("Misplaced.aspx");
+			TestHost.Answer answer = TestHost.Request(AppUrl + "Misplaced.aspx");
 
-			Assert.StartsWith("HTTP/1.0 500 ", page);
-			Assert.Contains("ElroraException", page);
+			Assert.Equal(500, answer.Status);
+			Assert.Contains("ElroraException", answer.Body);
 		}
 
 		[Fact]

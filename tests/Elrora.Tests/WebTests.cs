@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Elrora.Web;
@@ -25,7 +23,7 @@ namespace Elrora.Tests
 
 			public ExampleApp()
 			{
-				Copy(Path.Combine(TestHost.RepoRoot, "002_Elrora", "WebExample"), Folder);
+				TestHost.CopyFolder(Path.Combine(TestHost.RepoRoot, "002_Elrora", "WebExample"), Folder);
 				Directory.CreateDirectory(Path.Combine(Folder, "bin"));
 				foreach (string dll in new string[] { "Elrora.dll", "Elrora.Licensing.dll" })
 					File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(Folder, "bin", dll));
@@ -47,50 +45,9 @@ namespace Elrora.Tests
 			_url = app.Url;
 		}
 
-		private static void Copy(string from, string to)
+		private TestHost.Answer Request(string page, string form = null, string cookie = null)
 		{
-			Directory.CreateDirectory(to);
-			foreach (string file in Directory.GetFiles(from))
-				File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-			foreach (string dir in Directory.GetDirectories(from))
-				if (Path.GetFileName(dir) != "bin")
-					Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-		}
-
-		private class Answer
-		{
-			public int Status;
-			public WebHeaderCollection Headers;
-			public string Body;
-		}
-
-		/// <summary>
-		/// Requests the page over a plain socket (under Mono, HttpWebRequest now and then misses the host's
-		/// answer and times out); a form body makes it a POST.
-		/// </summary>
-		private Answer Request(string page, string form = null, string cookie = null)
-		{
-			Uri uri = new Uri(_url + page);
-			using (TcpClient client = new TcpClient(uri.Host, uri.Port))
-			using (NetworkStream stream = client.GetStream())
-			{
-				StringBuilder head = new StringBuilder();
-				head.AppendFormat("{0} {1} HTTP/1.0\r\nHost: {2}\r\n", form == null ? "GET" : "POST", uri.PathAndQuery, uri.Authority);
-				if (cookie != null)
-					head.Append("Cookie: " + cookie + "\r\n");
-				if (form != null)
-					head.Append("Content-Type: application/x-www-form-urlencoded\r\nContent-Length: " + form.Length + "\r\n");
-				byte[] bytes = Encoding.ASCII.GetBytes(head + "\r\n" + form);
-				stream.Write(bytes, 0, bytes.Length);
-
-				string text = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
-				int end = text.IndexOf("\r\n\r\n");
-				string[] lines = text.Substring(0, end).Split(new string[] { "\r\n" }, StringSplitOptions.None);
-				Answer answer = new Answer { Status = int.Parse(lines[0].Split(' ')[1]), Headers = new WebHeaderCollection(), Body = text.Substring(end + 4) };
-				for (int i = 1; i < lines.Length; i++)
-					answer.Headers.Add(lines[i]);
-				return answer;
-			}
+			return TestHost.Request(_url + page, form, cookie);
 		}
 
 		private static string Hidden(string page, string name)
@@ -101,7 +58,7 @@ namespace Elrora.Tests
 		[Fact]
 		public void An_unhandled_error_writes_its_report_to_the_log_folder()
 		{
-			Answer answer = Request("Download.aspx?file=missing.txt");
+			TestHost.Answer answer = Request("Download.aspx?file=missing.txt");
 
 			Assert.Equal(500, answer.Status);
 			string[] reports = Directory.GetFiles(Path.Combine(_folder, "logs"), "Error-*.html");
@@ -139,7 +96,7 @@ namespace Elrora.Tests
 		{
 			foreach (string page in new string[] { "Download.aspx?file=readme.txt", "Download.aspx/readme.txt" })
 			{
-				Answer answer = Request(page);
+				TestHost.Answer answer = Request(page);
 				Assert.Equal("attachment;filename=\"readme.txt\"", answer.Headers["Content-disposition"]);
 				Assert.Equal(File.ReadAllText(Path.Combine(_folder, "downloads", "readme.txt")), answer.Body);
 			}
@@ -162,7 +119,7 @@ namespace Elrora.Tests
 		{
 			string page = Request("Default.aspx").Body;
 			// What the browser posts when the Enter key's script clicks Go.
-			Answer answer = Request("Default.aspx", "__VIEWSTATE=" + Hidden(page, "__VIEWSTATE") + "&__EVENTVALIDATION=" + Hidden(page, "__EVENTVALIDATION")
+			TestHost.Answer answer = Request("Default.aspx", "__VIEWSTATE=" + Hidden(page, "__VIEWSTATE") + "&__EVENTVALIDATION=" + Hidden(page, "__EVENTVALIDATION")
 				+ "&Address=10&Address2=0&Address3=0&Address4=7&HomeState=TX&Name=x&Go=Go");
 
 			Assert.Contains("<span id=\"Result\">Clicked: 10.0.0.7 TX</span>", answer.Body);
