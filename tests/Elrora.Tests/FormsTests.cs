@@ -262,6 +262,9 @@ namespace Elrora.Tests
 				Assert.Contains("Read this first.", Ui.Find<RichTextBox>(wizard.ActiveStep).Text);
 				Ui.Click(wizard, "Next >>");
 
+				// Mono's file dialog opens in the folder it last showed unless told otherwise; that folder may be gone.
+				((OpenFileDialog)typeof(SelectFileStep).GetField("_fileOFD", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.GetValue(wizard.ActiveStep)).InitialDirectory = _dir;
 				using (new DialogAnswerer(f =>
 				{
 					ComboBox name = Ui.Find<ComboBox>(f, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
