@@ -12,28 +12,8 @@ using Xunit;
 
 namespace Elrora.Tests
 {
-	public class FormsTests : IDisposable
+	public class FormsTests : TempFolderTests
 	{
-		private readonly string _dir = Path.Combine(Path.GetTempPath(), "forms-" + Guid.NewGuid().ToString("N"));
-
-		public FormsTests()
-		{
-			Directory.CreateDirectory(_dir);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(_dir, true);
-		}
-
-		private string WriteFile(string relative, string text)
-		{
-			string path = Path.Combine(_dir, relative);
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
-			File.WriteAllText(path, text);
-			return path;
-		}
-
 		[Fact]
 		public void InputBox_returns_the_text_typed_on_OK_and_null_on_Cancel()
 		{

@@ -29,20 +29,8 @@ namespace Elrora.Tests
 		public object GetService(Type serviceType) { return null; }
 	}
 
-	public class UtilityTests : IDisposable
+	public class UtilityTests : TempFolderTests
 	{
-		private readonly string _dir = Path.Combine(Path.GetTempPath(), "utility-" + Guid.NewGuid().ToString("N"));
-
-		public UtilityTests()
-		{
-			Directory.CreateDirectory(_dir);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(_dir, true);
-		}
-
 		private class Drawing
 		{
 			[TargetUnit(Units.Meters), TypeConverter(typeof(UnitTypeConverter))]

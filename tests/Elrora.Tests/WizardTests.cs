@@ -6,20 +6,8 @@ using Xunit;
 
 namespace Elrora.Tests
 {
-	public class WizardTests : IDisposable
+	public class WizardTests : TempFolderTests
 	{
-		private readonly string _dir = Path.Combine(Path.GetTempPath(), "wizard-" + Guid.NewGuid().ToString("N"));
-
-		public WizardTests()
-		{
-			Directory.CreateDirectory(_dir);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(_dir, true);
-		}
-
 		private static string KeyOf(Wizard wizard)
 		{
 			return wizard.Steps.KeyOf(wizard.ActiveStep);
@@ -90,14 +78,6 @@ namespace Elrora.Tests
 				Assert.Single(first.Group.Stages);
 				Assert.Single(second.Group.Stages);
 			}
-		}
-
-		private string WriteFile(string relative, string text)
-		{
-			string path = Path.Combine(_dir, relative);
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
-			File.WriteAllText(path, text);
-			return path;
 		}
 
 		/// <summary>A wizard of Confirm, Work, Done and Incomplete with the group queued; Next starts the work.</summary>
