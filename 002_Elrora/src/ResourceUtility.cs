@@ -23,7 +23,7 @@ namespace Elrora
 				if (currentScope != null) currentScope += ".";
 				if (i > 0) currentScope += parts[i - 1];
 
-				Stream stream = scopeType.Assembly.GetManifestResourceStream(currentScope + "." + resourceName);
+				Stream stream = scopeType.Assembly.GetManifestResourceStream(currentScope == null ? resourceName : currentScope + "." + resourceName);
 
 				if (stream != null)
 				{

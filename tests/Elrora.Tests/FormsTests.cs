@@ -3,7 +3,9 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Windows.Forms;
 using Elrora.Windows.Forms;
@@ -290,6 +292,12 @@ namespace Elrora.Tests
 			string written = Path.Combine(created, "sub", "notes.txt");
 			string oldFile = WriteFile("old/a.txt", "a");
 			string resource = Path.Combine(_dir, "copied.resources");
+			// A strong-named assembly whose file name is not its name; InstallAs gives gacutil the right one.
+			AssemblyName probe = new AssemblyName("ElroraGacProbe");
+			probe.KeyPair = new StrongNameKeyPair(new RSACryptoServiceProvider(1024).ExportCspBlob(true));
+			System.Reflection.Emit.AssemblyBuilder builder = AppDomain.CurrentDomain.DefineDynamicAssembly(probe, System.Reflection.Emit.AssemblyBuilderAccess.Save, _dir);
+			builder.DefineDynamicModule("ElroraGacProbe", "probe.dll");
+			builder.Save("probe.dll");
 			using (Stream expected = typeof(Setup.Setup).Assembly.GetManifestResourceStream("Setup.Setup.resources"))
 			using (DialogAnswerer answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null))
 			{
@@ -300,6 +308,8 @@ namespace Elrora.Tests
 					new DeleteFolderTask(Path.Combine(_dir, "old"), true),
 					new CopyManifestResourceTask(typeof(Setup.Setup), "Setup.resources", resource),
 					new DownloadFileTask("http://www.downloads.example/Download.aspx?file=ElroraUpdate.txt", created),
+					new InstallToGACTask(Path.Combine(_dir, "probe.dll"), "ElroraGacProbe.dll"),
+					new RemoveFromGACTask("ElroraGacProbe"),
 					new RemoveFromGACTask("NoSuchElroraAssembly")));
 				Assert.Empty(answerer.Seen);
 				Assert.Equal("hello", File.ReadAllText(written));

@@ -87,9 +87,11 @@ namespace Elrora.Tests
 		}
 
 		[Fact]
-		public void ResourceUtility_finds_a_resource_in_the_namespaces_of_the_scope_type()
+		public void ResourceUtility_finds_a_resource_at_the_root_or_in_the_namespaces_of_the_scope_type()
 		{
 			using (Stream stream = ResourceUtility.GetEmbeddedResource("Setup.resources", typeof(Setup.Setup)))
+				Assert.True(stream.Length > 0);
+			using (Stream stream = ResourceUtility.GetEmbeddedResource("xunit.runner.json", typeof(UtilityTests)))
 				Assert.True(stream.Length > 0);
 			Assert.Null(ResourceUtility.GetEmbeddedResource("missing.gif", typeof(Setup.Setup)));
 			Assert.Null(ResourceUtility.GetEmbeddedImage("missing.gif", typeof(Setup.Setup)));

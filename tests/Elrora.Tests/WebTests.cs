@@ -111,6 +111,7 @@ namespace Elrora.Tests
 			Assert.Contains("if( window.top != self ){  window.top.location.replace( self.location ); }", body);
 			Assert.Contains("<!-- Example page in Main -->", body);
 			Assert.Contains("name=\"Name\" id=\"Name\" onkeypress=\";if( event.keyCode == 13 ){ Go.click();return false; }\"", body);
+			Assert.Contains("if( ( evt.which && evt.which == 9 ) || evt.keyCode == 9 )", body);
 			Assert.DoesNotContain("Page State", body);
 		}
 

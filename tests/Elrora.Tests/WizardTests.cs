@@ -135,13 +135,18 @@ namespace Elrora.Tests
 			copy.Tasks.Add("missing", new CopyFileTask(Path.Combine(_dir, "source/missing.txt"), Path.Combine(target, "missing.txt")));
 			group.Stages.Add("copy", copy);
 
+			WorkStep work = null;
+			bool workingAtError = false;
 			using (Wizard wizard = WorkWizard(group))
-			using (DialogAnswerer answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null, wizard))
+			using (DialogAnswerer answerer = new DialogAnswerer(f => { workingAtError = work.Working; return f.GetType().Name == "MessageBoxForm" ? "OK" : null; }, wizard))
 			{
+				work = (WorkStep)wizard.Steps["Work"];
 				wizard.Show();
+				Assert.False(work.Working);
 				Ui.Click(wizard, "Next >>");
 				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
 
+				Assert.True(workingAtError);
 				Assert.Equal("Incomplete", KeyOf(wizard));
 				Assert.Contains(answerer.Seen, text => text.Contains("Source file was not found."));
 				Assert.Equal("old a", File.ReadAllText(existing));

@@ -142,7 +142,7 @@ namespace Elrora.Web.UI.WebControls
 				"\r\n<script language=\"JavaScript\">" + 
 				"\r\nfunction xheoweb_ipAddress( evt, control, next, prev )" + 
 				"\r\n{" + 
-				"\r\n\tif( ( evt.which && evt.whivh == 9 ) || evt.keyCode == 9 )" + 
+				"\r\n\tif( ( evt.which && evt.which == 9 ) || evt.keyCode == 9 )" + 
 				"\r\n\t\treturn;" + 
 				"\r\n" + 
 				"\r\n\tif( control.value.indexOf( '.' ) > -1 )" + 

@@ -83,7 +83,7 @@ namespace Elrora.Windows.Forms.Wizard
 
 			if (InstallAs != null && InstallAs != "")
 			{
-				actualAssembly = string.Format("{0}{1}", this.WizardData.TemporaryFolder, this.InstallAs);
+				actualAssembly = string.Format("{0}\\{1}", this.WizardData.TemporaryFolder, this.InstallAs);
 				File.Copy(Assembly, actualAssembly, true);
 			}
 

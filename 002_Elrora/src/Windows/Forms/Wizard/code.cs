@@ -212,7 +212,7 @@ namespace Elrora.Windows.Forms.Wizard
 		/// <value><b>true</b> if the work process has been started; otherwise, <b>false</b>.</value>
 		public bool Working
 		{
-			get { return _workThread == null; }
+			get { return _workThread != null; }
 		}
 
 		/// <summary>
