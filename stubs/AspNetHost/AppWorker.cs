@@ -1,3 +1,7 @@
+/*
+ * Stand-in for IIS, part of AspNetHost: the worker that runs inside each application's AppDomain
+ * and hands the requests HttpHost reads to ASP.NET (see HttpHost.cs).
+ */
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,7 @@
+/*
+ * Stand-in for IIS, part of AspNetHost: the command line that starts HttpHost with the
+ * applications and sites to serve (see HttpHost.cs).
+ */
 using System;
 using System.Threading;
 
