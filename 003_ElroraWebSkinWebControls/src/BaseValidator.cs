@@ -36,7 +36,7 @@ namespace Elrora.WebSkin.WebControls
 			}
 			set
 			{
-				ViewState["ControlToValidateLabel"] = value.Trim();
+				ViewState["ControlToValidateLabel"] = value == null ? null : value.Trim();
 				PropertiesChecked = false;
 			}
 		}

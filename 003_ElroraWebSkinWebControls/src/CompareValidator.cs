@@ -74,7 +74,7 @@ namespace Elrora.WebSkin.WebControls
 			}
 			set
 			{
-				ViewState[StringDecoder.Decode("\u001954.(56\u000E5\u001957*;(?")] = value.Trim();
+				ViewState[StringDecoder.Decode("\u001954.(56\u000E5\u001957*;(?")] = value == null ? null : value.Trim();
 				PropertiesChecked = false;
 			}
 		}
@@ -94,7 +94,7 @@ namespace Elrora.WebSkin.WebControls
 			}
 			set
 			{
-				ViewState[StringDecoder.Decode("\u001954.(56\u000E5\u001957*;(?\u0016;8?6")] = value.Trim();
+				ViewState[StringDecoder.Decode("\u001954.(56\u000E5\u001957*;(?\u0016;8?6")] = value == null ? null : value.Trim();
 				PropertiesChecked = false;
 			}
 		}

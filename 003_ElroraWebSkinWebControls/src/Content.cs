@@ -156,7 +156,7 @@ namespace Elrora.WebSkin.WebControls
 
 			set
 			{
-				ViewState[StringDecoder.Decode("\u001954.?4.\t5/(9?")] = System.Web.HttpUtility.UrlDecode(value.Replace('\\', '/'));
+				ViewState[StringDecoder.Decode("\u001954.?4.\t5/(9?")] = value == null ? null : System.Web.HttpUtility.UrlDecode(value.Replace('\\', '/'));
 			}
 		}
 
@@ -360,8 +360,11 @@ namespace Elrora.WebSkin.WebControls
 				if (!ParseExternalTitle || (ParseExternalTitle && title != null))
 				{
 					Page.Trace.Write(StringDecoder.Decode("954.?4."), string.Format(StringDecoder.Decode("\u0019;92?z\u00123.zwz!j'zwz!k'"), GetType().Name, ID));
-					PageContext.Context.Title = title;
-					PageContext.Context.SubTitle = Page.Cache[cid + StringDecoder.Decode("\t/8\u000E3.6?")] as string;
+					if (ParseExternalTitle)
+					{
+						PageContext.Context.Title = title;
+						PageContext.Context.SubTitle = Page.Cache[cid + StringDecoder.Decode("\t/8\u000E3.6?")] as string;
+					}
 
 					return content;
 				}

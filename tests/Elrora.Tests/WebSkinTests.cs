@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -34,6 +35,14 @@ namespace Elrora.Tests
 						File.WriteAllText(Path.Combine(app, "Misplaced.aspx"), "<%@ Page Language=\"C#\" %>\n"
 							+ "<%@ Register TagPrefix=\"webskin\" Namespace=\"Elrora.WebSkin.WebControls\" Assembly=\"Elrora.WebSkin\" %>\n"
 							+ "<webskin:Content runat=\"server\" Target=\"Nowhere\">text</webskin:Content>\n");
+						File.WriteAllText(Path.Combine(app, "External.htm"), "<p>External text</p>");
+						File.WriteAllText(Path.Combine(app, "External.aspx"), "<%@ Page Language=\"C#\" %>\n"
+							+ "<%@ Register TagPrefix=\"webskin\" Namespace=\"Elrora.WebSkin.WebControls\" Assembly=\"Elrora.WebSkin\" %>\n"
+							+ "<script runat=\"server\">void Page_Load(object s, EventArgs e) { Elrora.Web.UI.PageContext.Context.Title = \"Set by the page\"; }\n"
+							+ "protected override void OnPreRenderComplete(EventArgs e) { Shown.Text = Elrora.Web.UI.PageContext.Context.Title; }</script>\n"
+							+ "<webskin:Target ID=\"Main\" runat=\"server\" />\n"
+							+ "<webskin:Content runat=\"server\" Target=\"Main\" ContentSource=\"External.htm\" ParseExternalTitle=\"false\" />\n"
+							+ "<title><asp:Literal ID=\"Shown\" runat=\"server\" /></title>\n");
 						_url = TestHost.Serve("/webskin", app);
 					}
 					return _url;
@@ -64,6 +73,32 @@ namespace Elrora.Tests
 			int first = page.IndexOf("First on Top");
 			Assert.True(first > 0 && first < page.IndexOf("Second on Top"));
 			Assert.True(page.IndexOf("Second on Top") < page.IndexOf("class=\"Generic\""));
+		}
+
+		[Fact]
+		public void External_content_is_placed_and_kept_from_cache_without_taking_the_page_title()
+		{
+			Request("External.aspx");
+			string cached = Request("External.aspx");
+
+			Assert.Contains("<p>External text</p>", cached);
+			Assert.Contains("<title>Set by the page</title>", cached);
+		}
+
+		[Fact]
+		public void Properties_reset_to_their_null_default_in_the_designer()
+		{
+			Elrora.WebSkin.WebControls.Content content = new Elrora.WebSkin.WebControls.Content();
+			Elrora.WebSkin.WebControls.CompareValidator validator = new Elrora.WebSkin.WebControls.CompareValidator();
+			content.ContentSource = "External.htm";
+			validator.ControlToCompare = validator.ControlToCompareLabel = validator.ControlToValidateLabel = "Email";
+
+			TypeDescriptor.GetProperties(content)["ContentSource"].ResetValue(content);
+			foreach (string name in new string[] { "ControlToCompare", "ControlToCompareLabel", "ControlToValidateLabel" })
+				TypeDescriptor.GetProperties(validator)[name].ResetValue(validator);
+
+			Assert.Null(content.ContentSource);
+			Assert.Null(validator.ControlToCompare ?? validator.ControlToCompareLabel ?? validator.ControlToValidateLabel);
 		}
 
 		[Fact]
