@@ -233,6 +233,7 @@ namespace Setup
 					copy.Tasks.Add("elrora", new CopyFileTask("Elrora.dll", key.GetValue(null) + @"\bin\Elrora.dll", true, false));
 					copy.Tasks.Add("webskin", new CopyFileTask("Elrora.WebSkin.dll", key.GetValue(null) + @"\bin\Elrora.WebSkin.dll", true, false));
 					copy.Tasks.Add("licensing", new CopyFileTask("Elrora.Licensing.dll", key.GetValue(null) + @"\bin\Elrora.Licensing.dll", true, false));
+					key.Close();
 					WizardData.SharedData["DevelopmentTool"] = "VisualStudio";
 				}
 				catch

@@ -27,17 +27,18 @@ namespace Setup
 			reader = new System.IO.StreamReader(root + @"\Skins\Skins.xml");
 			content = reader.ReadToEnd();
 			reader.Close();
-			writer = new System.IO.StreamWriter(root + @"\Skins\Skins.xml", false, System.Text.Encoding.ASCII);
+			writer = new System.IO.StreamWriter(root + @"\Skins\Skins.xml", false, System.Text.Encoding.UTF8);
 			writer.Write(content.Replace("[AppPath]", path));
 			writer.Close();
 			//process all the Skin files
 			string [] folders = System.IO.Directory.GetDirectories(root + @"\Skins");
 			foreach(string folder in folders)
 			{
+				BackupFile(String.Format(@"{0}\Skin.xml", folder), false);
 				reader = new System.IO.StreamReader(String.Format(@"{0}\Skin.xml", folder));
 				content = reader.ReadToEnd();
 				reader.Close();
-				writer = new System.IO.StreamWriter(String.Format(@"{0}\Skin.xml", folder), false, System.Text.Encoding.ASCII);
+				writer = new System.IO.StreamWriter(String.Format(@"{0}\Skin.xml", folder), false, System.Text.Encoding.UTF8);
 				writer.Write(content.Replace("[AppPath]", path));
 				writer.Close();
 			}
@@ -50,6 +51,10 @@ namespace Setup
 			if(!base.RollBack()) return false;
 			string root = WizardData.SharedData["ApplicationRoot"] as string;
 			RestoreFile(root + @"\Skins\Skins.xml");
+			//restore the Skin files that were backed up
+			foreach(string folder in System.IO.Directory.GetDirectories(root + @"\Skins"))
+				if(System.IO.File.Exists(GetBackupFilename(String.Format(@"{0}\Skin.xml", folder))))
+					RestoreFile(String.Format(@"{0}\Skin.xml", folder));
 			return true;
 		}
 
