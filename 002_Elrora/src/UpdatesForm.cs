@@ -274,9 +274,9 @@ namespace Elrora
 					size = webStream.Read(bytes, 0, BUFFER_SIZE);
 					fileOut.Write(bytes, 0, size);
 					total += size;
-					percent = (int)Math.Floor((double)total / webRes.ContentLength * 100);
+					percent = webRes.ContentLength > 0 ? (int)Math.Floor((double)total / webRes.ContentLength * 100) : 0;
 					elapsedTime = DateTime.Now.Ticks - startTime;
-					int timeRemaining = total > 0 ? (int)((elapsedTime / 10000d / total) * (webRes.ContentLength - total)) : 0;
+					int timeRemaining = total > 0 && webRes.ContentLength > 0 ? (int)((elapsedTime / 10000d / total) * (webRes.ContentLength - total)) : 0;
 					string timeRemainingStr = null;
 					if (timeRemaining == 0)
 					{
@@ -322,6 +322,8 @@ namespace Elrora
 					, "Error"
 					, MessageBoxButtons.OK
 					, MessageBoxIcon.Error);
+				SetToDownload();
+				return;
 			}
 			finally
 			{

@@ -148,6 +148,50 @@ namespace Elrora.Tests
 			}
 			Assert.StartsWith("Elrora update", File.ReadAllText(downloaded));
 			File.Delete(downloaded);
+
+			// A server that sends no content length, then one that can't be reached.
+			IWebProxy proxy = WebRequest.DefaultWebProxy;
+			System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			server.Start();
+			server.BeginAcceptTcpClient(r =>
+			{
+				using (System.Net.Sockets.TcpClient client = server.EndAcceptTcpClient(r))
+				using (StreamReader request = new StreamReader(client.GetStream()))
+				{
+					while (!string.IsNullOrEmpty(request.ReadLine())) { }
+					byte[] answer = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Disposition: attachment; filename=ElroraUpdate.txt\r\n\r\nElrora update without a length");
+					client.GetStream().Write(answer, 0, answer.Length);
+				}
+			}, null);
+			try
+			{
+				using (DialogAnswerer answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null))
+				{
+					using (UpdatesForm form = ShowUpdates("Updates are available."))
+					{
+						WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
+						Ui.Click(form, "Download");
+						Ui.PumpUntil(() => Ui.Find<Label>(form, l => l.Name == "_progressLabel").Text.StartsWith("Updates downloaded."));
+					}
+					Assert.Equal("Elrora update without a length", File.ReadAllText(downloaded));
+					File.Delete(downloaded);
+
+					WebRequest.DefaultWebProxy = proxy;
+					using (UpdatesForm form = ShowUpdates("Updates are available."))
+					{
+						WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1/");
+						Ui.Click(form, "Download");
+						Ui.PumpUntil(() => answerer.Seen.Count == 1 && Ui.Find<Button>(form, b => b.Name == "_downloadInstall").Enabled);
+						Assert.Contains("Could not download updates", answerer.Seen[0]);
+						Assert.NotNull(Ui.Find<Button>(form, b => b.Text == "&Download"));
+					}
+				}
+			}
+			finally
+			{
+				WebRequest.DefaultWebProxy = proxy;
+				server.Stop();
+			}
 		}
 
 		[Fact]
