@@ -99,6 +99,8 @@ namespace Elrora.Tests
 
 				ExternalException refused = Assert.Throws<ExternalException>(() => PromptForCredentials.PromptAndLogon("no-such-user-here", "secret", "", false));
 				Assert.Equal(1326, refused.ErrorCode);
+				// The refusal's error code is still the thread's last error; a good logon after it succeeds.
+				Assert.Equal(Environment.UserName, PromptForCredentials.PromptAndLogon(Environment.UserName, "secret", "", false).Name);
 			}
 		}
 

@@ -2,10 +2,10 @@
  * Shows a modal username, password and domain form and tries to log the entered account on to
  * Windows through the LogonUser API, returning a WindowsIdentity built from the resulting token.
  * PromptAndLogon seeds the fields, then shows the same form up to three times, so entries carry
- * over between attempts. A nonzero code from GetLastError ends the process with an
- * ExternalException. A false result without such a code leads to another attempt, and running out
- * of attempts returns null. The Validating handlers keep focus in an empty username or password
- * box.
+ * over between attempts; Cancel ends the prompt and returns null. A refused logon's nonzero error
+ * code ends the method with an ExternalException. A false result without such a code leads to
+ * another attempt, and running out of attempts returns null. The Validating handlers keep focus
+ * in an empty username or password box.
  */
 using System;
 using System.ComponentModel;
@@ -36,9 +36,9 @@ namespace Elrora.Windows.Forms
 
 		private System.ComponentModel.Container components = null;
 
-		[DllImport("advapi32.dll")]
+		[DllImport("advapi32.dll", SetLastError = true)]
 		public static extern bool LogonUser(string username, string domain,
-			string password, int logonType, int logonProvider, out int token);
+			string password, int logonType, int logonProvider, out IntPtr token);
 
 		[DllImport("Kernel32.dll")]
 		public static extern int GetLastError();
@@ -289,19 +289,19 @@ namespace Elrora.Windows.Forms
 
 				for (int i = 0; i < 3; i++)
 				{
-					// A result other than OK uses up one attempt, and the form is shown again.
+					// A result other than OK ends the prompt.
 					if (promptForCreds.ShowDialog() == DialogResult.OK)
 					{
 						try
 						{
-							int logonToken = -1;
+							IntPtr logonToken = IntPtr.Zero;
 							int lastError = 0;
 
 							// per http://msdn.microsoft.com/library/default.asp?url=/library/en-us/win32/WIN32/Logonuser.asp
 							//  LOGON32_LOGON_INTERACTIVE = 2
 							//  LOGON32_LOGON_NETWORK     = 3
 							bool retVal = LogonUser(promptForCreds.Username, promptForCreds.Domain, promptForCreds.Password, 3, 0, out logonToken);
-							lastError = GetLastError();
+							lastError = retVal ? 0 : Marshal.GetLastWin32Error();
 
 							// Any nonzero code becomes an ExternalException that the handler below
 							// rethrows. It therefore leaves the method instead of leading to
@@ -313,9 +313,7 @@ namespace Elrora.Windows.Forms
 
 							if (retVal)
 							{
-								// The int token is wrapped as an IntPtr handle for
-								// WindowsIdentity.
-								WindowsIdentity identity = new WindowsIdentity(new IntPtr(logonToken));
+								WindowsIdentity identity = new WindowsIdentity(logonToken);
 								return identity;
 							}
 						}
@@ -327,12 +325,15 @@ namespace Elrora.Windows.Forms
 						{
 						}
 					}
+					else
+					{
+						break;
+					}
 				}
 			}
 			
-			// Reached after three attempts that did not return an identity. These include
-			// cancelled or failed attempts and those ended by exceptions other than
-			// ExternalException.
+			// Reached on Cancel or after three attempts that did not return an identity: failed
+			// attempts and those ended by exceptions other than ExternalException.
 			return null;
 		}
 
