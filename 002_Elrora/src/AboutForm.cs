@@ -122,15 +122,16 @@ namespace Elrora
 			
 			AssemblyDescriptionAttribute attr = Attribute.GetCustomAttribute(
 				aboutType.Assembly, typeof(AssemblyDescriptionAttribute), true) as AssemblyDescriptionAttribute;
-			_noteLabel.Text = attr.Description;
+			_noteLabel.Text = attr != null ? attr.Description : "";
 			AssemblyProductAttribute productAttr = Attribute.GetCustomAttribute(
 				aboutType.Assembly, typeof(AssemblyProductAttribute), true) as AssemblyProductAttribute;
-			Text = "About " + productAttr.Product;
+			string product = productAttr != null ? productAttr.Product : aboutType.Assembly.GetName().Name;
+			Text = "About " + product;
 			
 			if( !_logo.Visible && _logo.Image == null )
 			{
 				_titleLabel.Visible = true;
-				_titleLabel.Text = productAttr.Product;
+				_titleLabel.Text = product;
 			}
 			
 			// Validation can be slow and may construct the component, so it runs off the UI

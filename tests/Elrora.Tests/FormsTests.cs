@@ -126,6 +126,10 @@ namespace Elrora.Tests
 			Assert.Contains("1.0.0.0", text);
 			Assert.Equal(new[] { "Elrora", "1.0.0.0", "1.0.0.0" }, elrora.Take(3));
 			Assert.EndsWith("/Elrora.dll", elrora[3]);
+
+			// This test assembly has no description attribute; its About box opens all the same.
+			using (new DialogAnswerer(f => f is AboutForm && Ui.TextOf(f).Contains("N/A") ? "Close" : null))
+				Assert.Null(new AboutEditor().EditValue(new Context(new Line(), null), null, typeof(FormsTests)));
 		}
 
 		/// <summary>Shows the updates form for Elrora and pumps until its progress text starts as given.</summary>
