@@ -484,7 +484,8 @@ namespace Elrora
 				ManualResetEvent mre = new ManualResetEvent(false);
 				for (int i = 100; i > 0; i--)
 				{
-					if (!WaitHandle.WaitAll(new ManualResetEvent[] { mre }, 100, true))
+					WaitHandle.WaitAll(new ManualResetEvent[] { mre }, 100, true);
+					if (!_worker.IsAlive)
 					{
 						break;
 					}
