@@ -45,6 +45,11 @@ namespace Elrora.Windows.Forms
 			object datalink = Activator.CreateInstance(datalinkType);
 			object promptResult;
 
+			if (owner != null)
+			{
+				datalinkType.InvokeMember("hWnd", BindingFlags.SetProperty, null, datalink, new object[] {owner.Handle.ToInt32()});
+			}
+
 			if (connectionString != null && connectionString.Trim().Length > 0)
 			{
 				// Lowercasing makes the check case-insensitive. For example, "Data
