@@ -43,6 +43,9 @@ namespace Elrora.Windows.Forms
 		[DllImport("Kernel32.dll")]
 		public static extern int GetLastError();
 
+		[DllImport("Kernel32.dll")]
+		private static extern bool CloseHandle(IntPtr handle);
+
 		/// <summary>
 		/// Initializes a new instance of the <see cref="PromptForCredentials"/> class.
 		/// </summary>
@@ -314,6 +317,8 @@ namespace Elrora.Windows.Forms
 							if (retVal)
 							{
 								WindowsIdentity identity = new WindowsIdentity(logonToken);
+								// The identity holds its own copy of the token.
+								CloseHandle(logonToken);
 								return identity;
 							}
 						}
