@@ -99,6 +99,8 @@ namespace Elrora.Tests
 
 				ExternalException refused = Assert.Throws<ExternalException>(() => PromptForCredentials.PromptAndLogon("no-such-user-here", "secret", "", false));
 				Assert.Equal(1326, refused.ErrorCode);
+				// The refusal's error code is still the thread's last error; a good logon after it succeeds.
+				Assert.Equal(Environment.UserName, PromptForCredentials.PromptAndLogon(Environment.UserName, "secret", "", false).Name);
 			}
 		}
 
@@ -124,6 +126,10 @@ namespace Elrora.Tests
 			Assert.Contains("1.0.0.0", text);
 			Assert.Equal(new[] { "Elrora", "1.0.0.0", "1.0.0.0" }, elrora.Take(3));
 			Assert.EndsWith("/Elrora.dll", elrora[3]);
+
+			// This test assembly has no description attribute; its About box opens all the same.
+			using (new DialogAnswerer(f => f is AboutForm && Ui.TextOf(f).Contains("N/A") ? "Close" : null))
+				Assert.Null(new AboutEditor().EditValue(new Context(new Line(), null), null, typeof(FormsTests)));
 		}
 
 		/// <summary>Shows the updates form for Elrora and pumps until its progress text starts as given.</summary>
@@ -148,6 +154,50 @@ namespace Elrora.Tests
 			}
 			Assert.StartsWith("Elrora update", File.ReadAllText(downloaded));
 			File.Delete(downloaded);
+
+			// A server that sends no content length, then one that can't be reached.
+			IWebProxy proxy = WebRequest.DefaultWebProxy;
+			System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			server.Start();
+			server.BeginAcceptTcpClient(r =>
+			{
+				using (System.Net.Sockets.TcpClient client = server.EndAcceptTcpClient(r))
+				using (StreamReader request = new StreamReader(client.GetStream()))
+				{
+					while (!string.IsNullOrEmpty(request.ReadLine())) { }
+					byte[] answer = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Disposition: attachment; filename=ElroraUpdate.txt\r\n\r\nElrora update without a length");
+					client.GetStream().Write(answer, 0, answer.Length);
+				}
+			}, null);
+			try
+			{
+				using (DialogAnswerer answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null))
+				{
+					using (UpdatesForm form = ShowUpdates("Updates are available."))
+					{
+						WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
+						Ui.Click(form, "Download");
+						Ui.PumpUntil(() => Ui.Find<Label>(form, l => l.Name == "_progressLabel").Text.StartsWith("Updates downloaded."));
+					}
+					Assert.Equal("Elrora update without a length", File.ReadAllText(downloaded));
+					File.Delete(downloaded);
+
+					WebRequest.DefaultWebProxy = proxy;
+					using (UpdatesForm form = ShowUpdates("Updates are available."))
+					{
+						WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1/");
+						Ui.Click(form, "Download");
+						Ui.PumpUntil(() => answerer.Seen.Count == 1 && Ui.Find<Button>(form, b => b.Name == "_downloadInstall").Enabled);
+						Assert.Contains("Could not download updates", answerer.Seen[0]);
+						Assert.NotNull(Ui.Find<Button>(form, b => b.Text == "&Download"));
+					}
+				}
+			}
+			finally
+			{
+				WebRequest.DefaultWebProxy = proxy;
+				server.Stop();
+			}
 		}
 
 		[Fact]
