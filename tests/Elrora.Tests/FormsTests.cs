@@ -98,7 +98,7 @@ namespace Elrora.Tests
 				Assert.Equal(Environment.UserName, identity.Name);
 
 				ExternalException refused = Assert.Throws<ExternalException>(() => PromptForCredentials.PromptAndLogon("no-such-user-here", "secret", "", false));
-				Assert.Equal(1326, refused.ErrorCode);
+				Assert.Equal(unchecked((int)0x8007052E), refused.ErrorCode); // ERROR_LOGON_FAILURE (1326) as an HRESULT
 				// The refusal's error code is still the thread's last error; a good logon after it succeeds.
 				Assert.Equal(Environment.UserName, PromptForCredentials.PromptAndLogon(Environment.UserName, "secret", "", false).Name);
 			}

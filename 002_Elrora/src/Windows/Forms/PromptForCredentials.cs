@@ -311,7 +311,7 @@ namespace Elrora.Windows.Forms
 							// another attempt.
 							if (lastError != 0)
 							{
-								throw new ExternalException("Exception while logging on.", unchecked((int)(lastError & 0x8007FFFF)));
+								throw new ExternalException("Exception while logging on.", unchecked((int)(0x80070000 | (lastError & 0xFFFF))));
 							}
 
 							if (retVal)
