@@ -38,12 +38,14 @@ namespace Elrora.Tests
 			string source = WriteFile("source/a.txt", new string('s', 512));
 			string existing = WriteFile("target/a.txt", new string('e', 1536));
 			int existingTop = 0, newTop = 0, withThisOneTop = 0;
+			string existingName = null;
 			bool toAllEnabled = true;
 			using (DialogAnswerer answerer = new DialogAnswerer(f =>
 			{
 				if (!(f is CopyFilePrompt))
 					return null;
 				existingTop = Ui.Find<Label>(f, l => l.Text.StartsWith("1.5 KB")).Top;
+				existingName = Ui.Find<Label>(f, l => l.Text.StartsWith("1.5 KB")).Name;
 				newTop = Ui.Find<Label>(f, l => l.Text.StartsWith("0.5 KB")).Top;
 				withThisOneTop = Ui.Find<Label>(f, l => l.Text == "with this one?").Top;
 				toAllEnabled = Ui.Find<Button>(f, b => b.Text == "Yes to &All").Enabled;
@@ -53,6 +55,7 @@ namespace Elrora.Tests
 				Assert.Equal(FilePromptResult.YesToAll, CopyFilePrompt.Prompt(source, existing, true, true));
 				Assert.Contains("a file named 'a.txt' that is newer", answerer.Seen[0]);
 				Assert.True(existingTop < withThisOneTop && withThisOneTop < newTop);
+				Assert.Equal("_oldFile", existingName);
 
 				Assert.Equal(FilePromptResult.Cancel, CopyFilePrompt.Prompt(source, existing, false, false));
 				Assert.False(toAllEnabled);

@@ -6,9 +6,9 @@ namespace Elrora.Windows.Forms
 		/// <summary>
 		/// Required method for Designer support - do not modify
 		/// the contents of this method with the code editor.
-		/// The existing file in the destination folder (Destination, shown in _newFile) is listed
+		/// The existing file in the destination folder (Destination, shown in _oldFile) is listed
 		/// first, under "replace the existing file", and the file being copied (Source, shown in
-		/// _oldFile) second, under "with this one".
+		/// _newFile) second, under "with this one".
 		/// </summary>
 		private void InitializeComponent()
 		{
@@ -64,10 +64,10 @@ namespace Elrora.Windows.Forms
 			// 
 			// _newFile
 			// 
-			this._newFile.Location = new System.Drawing.Point(96, 84);
+			this._newFile.Location = new System.Drawing.Point(96, 144);
 			this._newFile.Name = "_newFile";
 			this._newFile.Size = new System.Drawing.Size(332, 32);
-			this._newFile.TabIndex = 4;
+			this._newFile.TabIndex = 7;
 			// 
 			// label1
 			// 
@@ -87,10 +87,10 @@ namespace Elrora.Windows.Forms
 			// 
 			// _oldFile
 			// 
-			this._oldFile.Location = new System.Drawing.Point(96, 144);
+			this._oldFile.Location = new System.Drawing.Point(96, 84);
 			this._oldFile.Name = "_oldFile";
 			this._oldFile.Size = new System.Drawing.Size(332, 32);
-			this._oldFile.TabIndex = 7;
+			this._oldFile.TabIndex = 4;
 			// 
 			// panel1
 			// 

@@ -73,10 +73,10 @@ namespace Elrora.Windows.Forms
 				
 				// A null or empty path leaves the label unchanged; otherwise the file must exist
 				// for FileInfo.Length to be read. For example, a 1536-byte file shows "1.5 KB".
-				// Source details go into the _oldFile label.
+				// Source details go into the _newFile label.
 				if ( _source != null && _source != "" )
 				{
-					_oldFile.Text = string.Format("{0:#########0.0} KB\nmodified: {1}", new FileInfo(value).Length / 1024.0, File.GetLastWriteTime(value));
+					_newFile.Text = string.Format("{0:#########0.0} KB\nmodified: {1}", new FileInfo(value).Length / 1024.0, File.GetLastWriteTime(value));
 				}
 			}
 		}
@@ -93,9 +93,9 @@ namespace Elrora.Windows.Forms
 				
 				if ( _destination != null && _destination != "" )
 				{
-					// Destination details go into the _newFile label, with the same format and the
+					// Destination details go into the _oldFile label, with the same format and the
 					// same need for an existing file.
-					_newFile.Text = string.Format("{0:#########0.0} KB\nmodified: {1}", new FileInfo(value).Length / 1024.0, File.GetLastWriteTime(value));
+					_oldFile.Text = string.Format("{0:#########0.0} KB\nmodified: {1}", new FileInfo(value).Length / 1024.0, File.GetLastWriteTime(value));
 				}
 			}
 		}
