@@ -100,6 +100,10 @@ namespace Elrora.Tests
 				Assert.Equal("attachment;filename=\"readme.txt\"", answer.Headers["Content-disposition"]);
 				Assert.Equal(File.ReadAllText(Path.Combine(_folder, "downloads", "readme.txt")), answer.Body);
 			}
+			// A name that leads out of the download folder names no file in it.
+			TestHost.Answer outside = Request("Download.aspx?file=../Dump.aspx");
+			Assert.Equal(500, outside.Status);
+			Assert.DoesNotContain("The page and cache dumps follow.", outside.Body);
 		}
 
 		[Fact]

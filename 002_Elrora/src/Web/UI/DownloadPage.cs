@@ -66,7 +66,11 @@ namespace Elrora.Web.UI
 				string file = Context.Items["File"] as string;
 				if (file == null && (Site == null || !Site.DesignMode))
 				{
-					file = (IsProtected ? ProtectedDownloadFolder : DownloadFolder) + (Request.PathInfo == "" ? WebUtility.GetQueryOrForm("file", "") : Request.PathInfo.Substring(1));
+					string folder = IsProtected ? ProtectedDownloadFolder : DownloadFolder;
+					file = folder + (Request.PathInfo == "" ? WebUtility.GetQueryOrForm("file", "") : Request.PathInfo.Substring(1));
+					// A name that leads out of the download folder names no file in it.
+					if (!System.IO.Path.GetFullPath(file).StartsWith(System.IO.Path.GetFullPath(folder), StringComparison.Ordinal))
+						file = "";
 					Context.Items["File"] = file;
 				}
 				return file;
