@@ -134,6 +134,17 @@ namespace Elrora.Tests
 		}
 
 		[Fact]
+		public void Return_goes_back_only_to_an_address_of_this_site()
+		{
+			File.WriteAllText(Path.Combine(_folder, "Return.aspx"), "<%@ Page Language=\"C#\" %><% Elrora.Web.WebUtility.Return(false); %>");
+			string site = _url.Substring(0, _url.IndexOf("/webexample/"));
+
+			Assert.Equal("/b.aspx", Request("Return.aspx?ReturnUrl=%2fb.aspx").Headers["Location"]);
+			Assert.Equal(site + "/c.aspx", Request("Return.aspx?ReturnUrl=" + HttpUtility.UrlEncode(site + "/c.aspx")).Headers["Location"]);
+			Assert.Equal("/Default.aspx", Request("Return.aspx?ReturnUrl=http%3a%2f%2fother.example%2fc.aspx").Headers["Location"]);
+		}
+
+		[Fact]
 		public void Query_editing_and_return_url_follow_their_rules()
 		{
 			Assert.Equal("/a.aspx?x=1", WebUtility.AppendQuery("/a.aspx", "x=1"));

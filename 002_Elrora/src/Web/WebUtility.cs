@@ -683,13 +683,18 @@ form.ClientID, form.UniqueID));
 		/// <remarks/>
 		public static void Return(bool endResponse)
 		{
-			Response.Redirect(ReturnUrl, endResponse);
+			// Only an address of this site is returned to.
+			string url = ReturnUrl;
+			Uri uri;
+			if (!Uri.TryCreate(Request.Url, url, out uri) || String.Compare(Request.Url.Host, uri.Host) != 0)
+				url = "/Default.aspx";
+			Response.Redirect(url, endResponse);
 		}
 		
 		/// <remarks/>
 		public static void Return()
 		{
-			Response.Redirect(ReturnUrl);
+			Return(true);
 		}
 
 		/// <remarks/>
