@@ -71,9 +71,10 @@ namespace Elrora.Tests
 		[Fact]
 		public void The_dumps_list_the_request_and_the_cache()
 		{
-			string body = Request("Dump.aspx?q=42", null, "pref=a=1&b=2").Body;
+			string body = Request("Dump.aspx?q=42&a%3Cb=1", null, "pref=a=1&b=2").Body;
 
 			Assert.Contains("<td valign=top class=DumpItem2>q</td><td class=DumpValue2>42</td>", body);
+			Assert.Contains("<td valign=top class=DumpItem>a&lt;b</td><td class=DumpValue>1</td>", body);
 			Assert.Contains("<td valign=top class=DumpItem2>pref</td><td class=DumpValue2>\n<table cellspacing=0>", body);
 			Assert.Contains("<td valign=top class=DumpItem2>b</td><td class=DumpValue2>2</td>", body);
 			Assert.Contains("<b>Current Cache</b>", body);

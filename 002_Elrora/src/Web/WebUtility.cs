@@ -1138,7 +1138,7 @@ form.ClientID, form.UniqueID));
 			{	
 				dump.AppendFormat(
 					"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-					i % 2 == 0 ? "2" : "", key, WrapString(Request.QueryString[key]));
+					i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.QueryString[key]));
 				i++;
 			}
 		}
@@ -1155,7 +1155,7 @@ form.ClientID, form.UniqueID));
 			{
 				dump.AppendFormat(
 					"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-					i % 2 == 0 ? "2" : "", key, WrapString(Request.Form[key]));
+					i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.Form[key]));
 				i++;
 			}
 		}
@@ -1218,20 +1218,20 @@ form.ClientID, form.UniqueID));
 				{
 					dump.AppendFormat(
 						"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-						i % 2 == 0 ? "2" : "", key, WrapString(Request.Cookies[key].Value));
+						i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.Cookies[key].Value));
 				}
 				else
 				{
 					dump.AppendFormat(
 						"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>\n",
-						i % 2 == 0 ? "2" : "", key);
+						i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key));
 					
 					dump.Append("<table cellspacing=0>\n");
 					foreach (string ckey in Request.Cookies[key].Values)
 					{
 						dump.AppendFormat(
 							"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-							i % 2 == 0 ? "2" : "", ckey, WrapString(Request.Cookies[key].Values[ckey]));
+							i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(ckey), WrapString(Request.Cookies[key].Values[ckey]));
 					}
 					dump.Append("</table></td></tr>");
 				}
@@ -1251,7 +1251,7 @@ form.ClientID, form.UniqueID));
 			{
 				dump.AppendFormat(
 					"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-					i % 2 == 0 ? "2" : "", key, WrapString(Request.ServerVariables[key]));
+					i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.ServerVariables[key]));
 				i++;
 			}
 		}
@@ -1268,7 +1268,7 @@ form.ClientID, form.UniqueID));
 			{
 				dump.AppendFormat(
 					"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-					i % 2 == 0 ? "2" : "", key, WrapString(Request.Headers[key]));
+					i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.Headers[key]));
 				i++;
 			}
 		}
