@@ -118,6 +118,10 @@ namespace Elrora.Tests
 			Assert.Contains("name=\"Name\" id=\"Name\" onkeypress=\";if( event.keyCode == 13 ){ Go.click();return false; }\"", body);
 			Assert.Contains("if( ( evt.which && evt.which == 9 ) || evt.keyCode == 9 )", body);
 			Assert.DoesNotContain("Page State", body);
+
+			Assert.Equal("<b><i>text</i></b>", WebUtility.FormatForXml("<b><i>text</b>"));
+			Assert.Equal("text</p>", WebUtility.FormatForXml("text</p>"));
+			Assert.Equal("<a href=\"x\">y</a>", WebUtility.FormatForXml("<a href= \"x\">y</a>"));
 		}
 
 		[Fact]

@@ -340,13 +340,13 @@ form.ClientID, form.UniqueID));
 				tag = _GetTag(html, tagStart);
 				if (_IsCloseTag(tag))
 				{
-					for (string s = tags.Pop() as string;
-						s != _GetTagName(tag) && tags.Count > 0;
-						s = tags.Pop() as string)
+					rv.Append(html.Substring(i, tagStart - i));
+					for (string s = tags.Count > 0 ? tags.Pop() as string : null;
+						s != null && s != _GetTagName(tag);
+						s = tags.Count > 0 ? tags.Pop() as string : null)
 					{
 						rv.AppendFormat("</{0}>", s);
 					}
-					rv.Append(html.Substring(i, tagStart - i));
 					rv.Append(tag);
 					i = tagStart + tag.Length;
 				}
@@ -410,16 +410,21 @@ form.ClientID, form.UniqueID));
 				attrib = attribs[i].Trim();
 
 				int pos = attrib.IndexOf('=');
+				if (i < attribs.Length - 1 && (pos == attrib.Length - 1 || (pos == -1 && attribs[i + 1].StartsWith("="))))
+				{
+					// A space before or after the '=', join the next part to this one
+					attribs[i + 1] = attrib + attribs[i + 1];
+					continue;
+				}
 				if (pos == -1)
 				{
-					// It's either a value-less attribute like 'defer',
-					// or a poorly constructed one like 'class = "..."'
+					// It's a value-less attribute like 'defer'
 					rv.Append(attrib);
 					if (attrib != "") rv.Append(@"=""""");
 					continue;
 				}
 
-				char quote = attrib[pos + 1];
+				char quote = pos == attrib.Length - 1 ? ' ' : attrib[pos + 1];
 
 				switch (quote)
 				{
@@ -571,7 +576,7 @@ form.ClientID, form.UniqueID));
 				bool skipped = false;
 				foreach (char ws in _whitespace)
 				{
-					if (html[start + 1] == ws)
+					if (start + 1 == html.Length || html[start + 1] == ws)
 					{
 						start = html.IndexOf('<', start + 1);
 						skipped = true;
