@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Net;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Elrora.Web;
@@ -78,6 +80,10 @@ namespace Elrora.Tests
 			Assert.Contains("<td valign=top class=DumpItem2>pref</td><td class=DumpValue2>\n<table cellspacing=0>", body);
 			Assert.Contains("<td valign=top class=DumpItem2>b</td><td class=DumpValue2>2</td>", body);
 			Assert.Contains("<b>Current Cache</b>", body);
+
+			StringBuilder dump = new StringBuilder();
+			WebUtility.DumpDictionary(new Hashtable { { 1, "one" } }, dump);
+			Assert.Contains("<td valign=top class=DumpItem2>1</td><td class=DumpValue2>one</td>", dump.ToString());
 		}
 
 		[Fact]

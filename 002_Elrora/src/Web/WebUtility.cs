@@ -1284,7 +1284,7 @@ form.ClientID, form.UniqueID));
 			int i = 0;
 			IDictionary dict = o as IDictionary;
 			dump.Append("<table cellspacing=0>\n");
-			foreach (string key in dict.Keys)
+			foreach (object key in dict.Keys)
 			{
 				if (dict[key] != null)
 				{
