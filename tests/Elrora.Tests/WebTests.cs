@@ -5,8 +5,10 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using System.Web.UI.WebControls;
 using Elrora.Web;
 using Elrora.Web.UI;
+using Elrora.Web.UI.WebControls;
 using Xunit;
 using WebUtility = Elrora.Web.WebUtility;
 
@@ -142,6 +144,15 @@ namespace Elrora.Tests
 			Assert.Contains("name=\"Address4\" maxlength=\"3\" size=\"1\" value=\"7\"", answer.Body);
 			Assert.Contains("<option selected=\"selected\" value=\"TX\">Texas</option>", answer.Body);
 			Assert.DoesNotContain("window.top.location", answer.Body);
+
+			// Setting a control's target again replaces its entry; a null target clears it.
+			EventTarget targets = new EventTarget();
+			TextBox name = new TextBox { ID = "Name" };
+			targets.SetEventTarget(name, new Button { ID = "Go" });
+			targets.SetEventTarget(name, new Button { ID = "Stop" });
+			Assert.Equal("Stop", targets.Targets[targets.Targets.IndexOf("Name")].Target);
+			targets.SetEventTarget(name, null);
+			Assert.Equal(-1, targets.Targets.IndexOf("Name"));
 		}
 
 		[Fact]

@@ -86,6 +86,11 @@ namespace Elrora.Web.UI.WebControls
 			EventTargetEntry entry						= null;
 			System.ComponentModel.Design.IDesignerHost dh	= null;
 			System.ComponentModel.Design.IDesigner designer = null;
+			int index									= Targets.IndexOf( control.ID );
+
+			// A control has one entry; a null target clears it.
+			if( index != -1 ) Targets.RemoveAt( index );
+			if( target == null ) return;
 
 			if( Site != null )
 				dh = Site.GetService( typeof( System.ComponentModel.Design.IDesignerHost ) ) as System.ComponentModel.Design.IDesignerHost;
@@ -111,6 +116,7 @@ namespace Elrora.Web.UI.WebControls
 		    System.Web.UI.AttributeCollection attributes	= null;
 			Control postBackControl					= sender as Control;
 			Control eventTarget						= postBackControl.FindControl( Targets[ Targets.IndexOf( postBackControl.ID ) ].Target );
+			if( eventTarget == null ) return;
 
 			// Only for 1st Request or if the view state is disabled
 			if( !Page.IsPostBack || !postBackControl.EnableViewState )
