@@ -153,6 +153,13 @@ namespace Elrora.Tests
 			Assert.Equal("Stop", targets.Targets[targets.Targets.IndexOf("Name")].Target);
 			targets.SetEventTarget(name, null);
 			Assert.Equal(-1, targets.Targets.IndexOf("Name"));
+
+			USState state = new USState();
+			state.Items.Add(new ListItem("Texas", "TX"));
+			state.Items.Add(new ListItem("Utah", "UT"));
+			state.State = "TX";
+			state.State = "UT";
+			Assert.Equal("UT", state.State);
 		}
 
 		[Fact]

@@ -39,6 +39,7 @@ namespace Elrora.Web.UI.WebControls
 			set
 			{
 				 ListItem item = Items.FindByValue( value.ToUpper() );
+				ClearSelection();
 				if( item != null ) item.Selected = true;
 				else SelectedIndex = -1;
 			}
