@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Web;
 using System.Web.UI.WebControls;
 using Elrora.Web;
@@ -86,6 +87,12 @@ namespace Elrora.Tests
 			StringBuilder dump = new StringBuilder();
 			WebUtility.DumpDictionary(new Hashtable { { 1, "one" } }, dump);
 			Assert.Contains("<td valign=top class=DumpItem2>1</td><td class=DumpValue2>one</td>", dump.ToString());
+
+			// Refreshed daily at the time of day two seconds from now: cached until then, gone after.
+			WebUtility.CachePeriodicObject("daily", "x", TimeSpan.FromDays(1).TotalMilliseconds, DateTime.Now.AddSeconds(2).TimeOfDay.TotalMilliseconds, null);
+			Assert.Equal("x", HttpRuntime.Cache["daily"]);
+			Thread.Sleep(3000);
+			Assert.Null(HttpRuntime.Cache["daily"]);
 		}
 
 		[Fact]

@@ -807,8 +807,8 @@ form.ClientID, form.UniqueID));
 		{
 			DateTime now = DateTime.Now;
 
-			// get the time since the last refresh, based on refresh period
-			double delta = (now.Ticks * 100) % period;
+			// get the time until the next refresh, based on refresh period and offset
+			double delta = period - (now.Ticks / TimeSpan.TicksPerMillisecond - offset) % period;
 
 			if (delta == 0)
 				delta = period;
