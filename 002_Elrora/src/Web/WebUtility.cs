@@ -131,8 +131,8 @@ namespace Elrora.Web
 
 					if (pos1 > -1 && pos2 > -1)
 					{
-						string salt = refUrl.Substring(pos1, pos2 - pos1);
-						int pos = cu.IndexOf('/');
+						string salt = refUrl.Substring(pos1, pos2 - pos1 + 2);
+						int pos = cu.IndexOf('/', cu.IndexOf(Uri.SchemeDelimiter) + Uri.SchemeDelimiter.Length);
 						
 						cu = cu.Substring(0, pos) + salt + cu.Substring(pos + 1);
 					}
