@@ -783,8 +783,9 @@ form.ClientID, form.UniqueID));
 			qry = url.Substring(start + 1);
 
 	
-			//Search for the param=
-			start = qry.IndexOf(param + "=");
+			//Search for the param=, preceeded with an & unless it's the first one
+			start = qry.StartsWith(param + "=") ? 0 : qry.IndexOf("&" + param + "=");
+			if (start > 0) start++;
 			if (start > -1)
 			{
 				end = qry.IndexOf("&", start);
