@@ -81,7 +81,7 @@ namespace Elrora.Web.UI.WebControls
 			set
 			{
 				try { _part1 = Convert.ToInt32( value ).ToString(); }
-				catch {}
+				catch { _part1 = null; }
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace Elrora.Web.UI.WebControls
 			set
 			{
 				try { _part2 = Convert.ToInt32( value ).ToString(); }
-				catch {}
+				catch { _part2 = null; }
 			}
 		}
 
@@ -101,7 +101,7 @@ namespace Elrora.Web.UI.WebControls
 			set
 			{
 				try { _part3 = Convert.ToInt32( value ).ToString(); }
-				catch {}
+				catch { _part3 = null; }
 			}
 		}
 
@@ -111,7 +111,7 @@ namespace Elrora.Web.UI.WebControls
 			set
 			{
 				try { _part4 = Convert.ToInt32( value ).ToString(); }
-				catch {}
+				catch { _part4 = null; }
 			}
 		}
 
