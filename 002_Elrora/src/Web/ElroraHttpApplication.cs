@@ -101,12 +101,14 @@ namespace Elrora.Web
 				// The report is written as ASCII, so non-ASCII characters in messages or dumped
 				// values become '?'; any failure while writing it is swallowed by the outer catch,
 				// so the error handler itself does not throw.
-				StreamWriter output = new StreamWriter(
+				using (StreamWriter output = new StreamWriter(
 					String.Format("{0}\\{1}", Log.Folder, log),
-					false, System.Text.Encoding.ASCII);
-				output.Write(builder.ToString());
-				output.Flush();
-				output.Close();
+					false, System.Text.Encoding.ASCII))
+				{
+					output.Write(builder.ToString());
+					output.Flush();
+					output.Close();
+				}
 			}
 			catch(Exception)
 			{
