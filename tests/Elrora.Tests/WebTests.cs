@@ -1,10 +1,15 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Net;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Web;
+using System.Web.UI.WebControls;
 using Elrora.Web;
 using Elrora.Web.UI;
+using Elrora.Web.UI.WebControls;
 using Xunit;
 using WebUtility = Elrora.Web.WebUtility;
 
@@ -71,12 +76,23 @@ namespace Elrora.Tests
 		[Fact]
 		public void The_dumps_list_the_request_and_the_cache()
 		{
-			string body = Request("Dump.aspx?q=42", null, "pref=a=1&b=2").Body;
+			string body = Request("Dump.aspx?q=42&a%3Cb=1", null, "pref=a=1&b=2").Body;
 
 			Assert.Contains("<td valign=top class=DumpItem2>q</td><td class=DumpValue2>42</td>", body);
+			Assert.Contains("<td valign=top class=DumpItem>a&lt;b</td><td class=DumpValue>1</td>", body);
 			Assert.Contains("<td valign=top class=DumpItem2>pref</td><td class=DumpValue2>\n<table cellspacing=0>", body);
 			Assert.Contains("<td valign=top class=DumpItem2>b</td><td class=DumpValue2>2</td>", body);
 			Assert.Contains("<b>Current Cache</b>", body);
+
+			StringBuilder dump = new StringBuilder();
+			WebUtility.DumpDictionary(new Hashtable { { 1, "one" } }, dump);
+			Assert.Contains("<td valign=top class=DumpItem2>1</td><td class=DumpValue2>one</td>", dump.ToString());
+
+			// Refreshed daily at the time of day two seconds from now: cached until then, gone after.
+			WebUtility.CachePeriodicObject("daily", "x", TimeSpan.FromDays(1).TotalMilliseconds, DateTime.Now.AddSeconds(2).TimeOfDay.TotalMilliseconds, null);
+			Assert.Equal("x", HttpRuntime.Cache["daily"]);
+			Thread.Sleep(3000);
+			Assert.Null(HttpRuntime.Cache["daily"]);
 		}
 
 		[Fact]
@@ -100,6 +116,10 @@ namespace Elrora.Tests
 				Assert.Equal("attachment;filename=\"readme.txt\"", answer.Headers["Content-disposition"]);
 				Assert.Equal(File.ReadAllText(Path.Combine(_folder, "downloads", "readme.txt")), answer.Body);
 			}
+			// A name that leads out of the download folder names no file in it.
+			TestHost.Answer outside = Request("Download.aspx?file=../Dump.aspx");
+			Assert.Equal(500, outside.Status);
+			Assert.DoesNotContain("The page and cache dumps follow.", outside.Body);
 		}
 
 		[Fact]
@@ -113,6 +133,10 @@ namespace Elrora.Tests
 			Assert.Contains("name=\"Name\" id=\"Name\" onkeypress=\";if( event.keyCode == 13 ){ Go.click();return false; }\"", body);
 			Assert.Contains("if( ( evt.which && evt.which == 9 ) || evt.keyCode == 9 )", body);
 			Assert.DoesNotContain("Page State", body);
+
+			Assert.Equal("<b><i>text</i></b>", WebUtility.FormatForXml("<b><i>text</b>"));
+			Assert.Equal("text</p>", WebUtility.FormatForXml("text</p>"));
+			Assert.Equal("<a href=\"x\">y</a>", WebUtility.FormatForXml("<a href= \"x\">y</a>"));
 		}
 
 		[Fact]
@@ -127,6 +151,33 @@ namespace Elrora.Tests
 			Assert.Contains("name=\"Address4\" maxlength=\"3\" size=\"1\" value=\"7\"", answer.Body);
 			Assert.Contains("<option selected=\"selected\" value=\"TX\">Texas</option>", answer.Body);
 			Assert.DoesNotContain("window.top.location", answer.Body);
+
+			// Setting a control's target again replaces its entry; a null target clears it.
+			EventTarget targets = new EventTarget();
+			TextBox name = new TextBox { ID = "Name" };
+			targets.SetEventTarget(name, new Button { ID = "Go" });
+			targets.SetEventTarget(name, new Button { ID = "Stop" });
+			Assert.Equal("Stop", targets.Targets[targets.Targets.IndexOf("Name")].Target);
+			targets.SetEventTarget(name, null);
+			Assert.Equal(-1, targets.Targets.IndexOf("Name"));
+
+			USState state = new USState();
+			state.Items.Add(new ListItem("Texas", "TX"));
+			state.Items.Add(new ListItem("Utah", "UT"));
+			state.State = "TX";
+			state.State = "UT";
+			Assert.Equal("UT", state.State);
+		}
+
+		[Fact]
+		public void Return_goes_back_only_to_an_address_of_this_site()
+		{
+			File.WriteAllText(Path.Combine(_folder, "Return.aspx"), "<%@ Page Language=\"C#\" %><% Elrora.Web.WebUtility.Return(false); %>");
+			string site = _url.Substring(0, _url.IndexOf("/webexample/"));
+
+			Assert.Equal("/b.aspx", Request("Return.aspx?ReturnUrl=%2fb.aspx").Headers["Location"]);
+			Assert.Equal(site + "/c.aspx", Request("Return.aspx?ReturnUrl=" + HttpUtility.UrlEncode(site + "/c.aspx")).Headers["Location"]);
+			Assert.Equal("/Default.aspx", Request("Return.aspx?ReturnUrl=http%3a%2f%2fother.example%2fc.aspx").Headers["Location"]);
 		}
 
 		[Fact]

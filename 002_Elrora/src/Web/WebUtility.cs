@@ -131,8 +131,8 @@ namespace Elrora.Web
 
 					if (pos1 > -1 && pos2 > -1)
 					{
-						string salt = refUrl.Substring(pos1, pos2 - pos1);
-						int pos = cu.IndexOf('/');
+						string salt = refUrl.Substring(pos1, pos2 - pos1 + 2);
+						int pos = cu.IndexOf('/', cu.IndexOf(Uri.SchemeDelimiter) + Uri.SchemeDelimiter.Length);
 						
 						cu = cu.Substring(0, pos) + salt + cu.Substring(pos + 1);
 					}
@@ -340,13 +340,13 @@ form.ClientID, form.UniqueID));
 				tag = _GetTag(html, tagStart);
 				if (_IsCloseTag(tag))
 				{
-					for (string s = tags.Pop() as string;
-						s != _GetTagName(tag) && tags.Count > 0;
-						s = tags.Pop() as string)
+					rv.Append(html.Substring(i, tagStart - i));
+					for (string s = tags.Count > 0 ? tags.Pop() as string : null;
+						s != null && s != _GetTagName(tag);
+						s = tags.Count > 0 ? tags.Pop() as string : null)
 					{
 						rv.AppendFormat("</{0}>", s);
 					}
-					rv.Append(html.Substring(i, tagStart - i));
 					rv.Append(tag);
 					i = tagStart + tag.Length;
 				}
@@ -410,16 +410,21 @@ form.ClientID, form.UniqueID));
 				attrib = attribs[i].Trim();
 
 				int pos = attrib.IndexOf('=');
+				if (i < attribs.Length - 1 && (pos == attrib.Length - 1 || (pos == -1 && attribs[i + 1].StartsWith("="))))
+				{
+					// A space before or after the '=', join the next part to this one
+					attribs[i + 1] = attrib + attribs[i + 1];
+					continue;
+				}
 				if (pos == -1)
 				{
-					// It's either a value-less attribute like 'defer',
-					// or a poorly constructed one like 'class = "..."'
+					// It's a value-less attribute like 'defer'
 					rv.Append(attrib);
 					if (attrib != "") rv.Append(@"=""""");
 					continue;
 				}
 
-				char quote = attrib[pos + 1];
+				char quote = pos == attrib.Length - 1 ? ' ' : attrib[pos + 1];
 
 				switch (quote)
 				{
@@ -571,7 +576,7 @@ form.ClientID, form.UniqueID));
 				bool skipped = false;
 				foreach (char ws in _whitespace)
 				{
-					if (html[start + 1] == ws)
+					if (start + 1 == html.Length || html[start + 1] == ws)
 					{
 						start = html.IndexOf('<', start + 1);
 						skipped = true;
@@ -683,13 +688,18 @@ form.ClientID, form.UniqueID));
 		/// <remarks/>
 		public static void Return(bool endResponse)
 		{
-			Response.Redirect(ReturnUrl, endResponse);
+			// Only an address of this site is returned to.
+			string url = ReturnUrl;
+			Uri uri;
+			if (!Uri.TryCreate(Request.Url, url, out uri) || String.Compare(Request.Url.Host, uri.Host) != 0)
+				url = "/Default.aspx";
+			Response.Redirect(url, endResponse);
 		}
 		
 		/// <remarks/>
 		public static void Return()
 		{
-			Response.Redirect(ReturnUrl);
+			Return(true);
 		}
 
 		/// <remarks/>
@@ -773,8 +783,9 @@ form.ClientID, form.UniqueID));
 			qry = url.Substring(start + 1);
 
 	
-			//Search for the param=
-			start = qry.IndexOf(param + "=");
+			//Search for the param=, preceeded with an & unless it's the first one
+			start = qry.StartsWith(param + "=") ? 0 : qry.IndexOf("&" + param + "=");
+			if (start > 0) start++;
 			if (start > -1)
 			{
 				end = qry.IndexOf("&", start);
@@ -797,8 +808,8 @@ form.ClientID, form.UniqueID));
 		{
 			DateTime now = DateTime.Now;
 
-			// get the time since the last refresh, based on refresh period
-			double delta = (now.Ticks * 100) % period;
+			// get the time until the next refresh, based on refresh period and offset
+			double delta = period - (now.Ticks / TimeSpan.TicksPerMillisecond - offset) % period;
 
 			if (delta == 0)
 				delta = period;
@@ -1133,7 +1144,7 @@ form.ClientID, form.UniqueID));
 			{	
 				dump.AppendFormat(
 					"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-					i % 2 == 0 ? "2" : "", key, WrapString(Request.QueryString[key]));
+					i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.QueryString[key]));
 				i++;
 			}
 		}
@@ -1150,7 +1161,7 @@ form.ClientID, form.UniqueID));
 			{
 				dump.AppendFormat(
 					"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-					i % 2 == 0 ? "2" : "", key, WrapString(Request.Form[key]));
+					i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.Form[key]));
 				i++;
 			}
 		}
@@ -1213,20 +1224,20 @@ form.ClientID, form.UniqueID));
 				{
 					dump.AppendFormat(
 						"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-						i % 2 == 0 ? "2" : "", key, WrapString(Request.Cookies[key].Value));
+						i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.Cookies[key].Value));
 				}
 				else
 				{
 					dump.AppendFormat(
 						"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>\n",
-						i % 2 == 0 ? "2" : "", key);
+						i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key));
 					
 					dump.Append("<table cellspacing=0>\n");
 					foreach (string ckey in Request.Cookies[key].Values)
 					{
 						dump.AppendFormat(
 							"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-							i % 2 == 0 ? "2" : "", ckey, WrapString(Request.Cookies[key].Values[ckey]));
+							i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(ckey), WrapString(Request.Cookies[key].Values[ckey]));
 					}
 					dump.Append("</table></td></tr>");
 				}
@@ -1246,7 +1257,7 @@ form.ClientID, form.UniqueID));
 			{
 				dump.AppendFormat(
 					"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-					i % 2 == 0 ? "2" : "", key, WrapString(Request.ServerVariables[key]));
+					i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.ServerVariables[key]));
 				i++;
 			}
 		}
@@ -1263,7 +1274,7 @@ form.ClientID, form.UniqueID));
 			{
 				dump.AppendFormat(
 					"<tr><td valign=top class=DumpItem{0}>{1}</td><td class=DumpValue{0}>{2}</td></tr>\n",
-					i % 2 == 0 ? "2" : "", key, WrapString(Request.Headers[key]));
+					i % 2 == 0 ? "2" : "", HttpUtility.HtmlEncode(key), WrapString(Request.Headers[key]));
 				i++;
 			}
 		}
@@ -1274,7 +1285,7 @@ form.ClientID, form.UniqueID));
 			int i = 0;
 			IDictionary dict = o as IDictionary;
 			dump.Append("<table cellspacing=0>\n");
-			foreach (string key in dict.Keys)
+			foreach (object key in dict.Keys)
 			{
 				if (dict[key] != null)
 				{
