@@ -132,6 +132,9 @@ namespace Elrora.Tests
 			Stage copy = new CopyFileStage("Copy files", true, false);
 			copy.Tasks.Add("a", new CopyFileTask(WriteFile(@"source/a.txt", "new a"), existing));
 			copy.Tasks.Add("b", new CopyFileTask(WriteFile(@"source/b.txt", "b"), Path.Combine(target, "b.txt")));
+			// Copied onto itself, so skipped; the roll back must leave it alone.
+			string same = WriteFile(@"target/same.txt", "same");
+			copy.Tasks.Add("same", new CopyFileTask(same, same));
 			copy.Tasks.Add("missing", new CopyFileTask(Path.Combine(_dir, "source/missing.txt"), Path.Combine(target, "missing.txt")));
 			group.Stages.Add("copy", copy);
 
@@ -151,6 +154,7 @@ namespace Elrora.Tests
 				Assert.Contains(answerer.Seen, text => text.Contains("Source file was not found."));
 				Assert.Equal("old a", File.ReadAllText(existing));
 				Assert.False(File.Exists(Path.Combine(target, "b.txt")));
+				Assert.Equal("same", File.ReadAllText(same));
 			}
 		}
 	}

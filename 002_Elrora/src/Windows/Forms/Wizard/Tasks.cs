@@ -393,6 +393,7 @@ namespace Elrora.Windows.Forms.Wizard
 		private bool _promptNewer = true;
 		private bool _fileExisted = false;
 		private bool _folderExisted = false;
+		private bool _copied = false;
 
 		#region constructors
 
@@ -452,6 +453,7 @@ namespace Elrora.Windows.Forms.Wizard
 
 		protected override bool Execute()
 		{
+			_copied = false;
 			Destination = GetDestinationFilename();
 
 			if (!File.Exists(Source)) { throw new FileNotFoundException("Source file was not found.", Source); }
@@ -499,6 +501,7 @@ namespace Elrora.Windows.Forms.Wizard
 
 			_fileExisted = File.Exists(Destination);
 			_folderExisted = Directory.Exists(System.IO.Path.GetDirectoryName(Destination));
+			_copied = true;
 
 			// backup the old file
 			BackupFile(Destination, true);
@@ -511,6 +514,9 @@ namespace Elrora.Windows.Forms.Wizard
 
 		protected override bool RollBack()
 		{
+			// a skipped copy left the destination untouched
+			if (!_copied) { return true; }
+
 			if (_fileExisted) { RestoreFile(Destination); }
 			else { File.Delete(Destination); }
 
