@@ -107,7 +107,10 @@ namespace Elrora.Tests
 			group.Stages.Add("tree", new CopyFolderStage(Path.Combine(_dir, "source/tree"), Path.Combine(target, "tree")));
 
 			using (Wizard wizard = WorkWizard(group))
+			using (DialogAnswerer answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null, wizard))
 			{
+				// A clean-up task that fails (its file is already gone) is reported but fails nothing.
+				wizard.WizardData.TemporaryFiles.Tasks.Add("gone", new DeleteFilesTask("gone", Path.Combine(_dir, "gone.tmp")));
 				wizard.Show();
 				string summary = Ui.Find<TextBox>(wizard.ActiveStep).Text;
 				Assert.Contains("Files", summary);
@@ -118,6 +121,8 @@ namespace Elrora.Tests
 				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
 
 				Assert.Equal("Done", KeyOf(wizard));
+				Assert.Contains(answerer.Seen, text => text.Contains("gone.tmp"));
+				Assert.Null(wizard.WizardData.WorkStep);
 				Assert.Equal("new a", File.ReadAllText(Path.Combine(target, "a.txt")));
 				Assert.Equal("c", File.ReadAllText(Path.Combine(target, "tree/sub/c.txt")));
 			}

@@ -299,17 +299,36 @@ namespace Elrora.Windows.Forms.Wizard
 			}
 
 			// Cleanup runs on every path, including a failed init, and its results are ignored.
+			// An error in it is shown and does not stop the folder deletion or the end of the run.
 			WorkStep.UpdateProgress("", "", "Cleaning up...");
 
 			// Cleanup temporary files
-			Cleanup.DoExecute();
-			Cleanup.DoCommit();
+			try
+			{
+				Cleanup.DoExecute();
+				Cleanup.DoCommit();
+			}
+			catch(Exception ex)
+			{
+				ShowException(ex);
+				if (ex is System.Threading.ThreadAbortException)
+					throw;
+			}
 
 			WorkStep.UpdateProgress("Deleting temporary files...");
 
 			// Delete the temporary folder
-			if (_temporaryFolder != null)
-				Directory.Delete(_temporaryFolder, true);
+			try
+			{
+				if (_temporaryFolder != null)
+					Directory.Delete(_temporaryFolder, true);
+			}
+			catch(Exception ex)
+			{
+				ShowException(ex);
+				if (ex is System.Threading.ThreadAbortException)
+					throw;
+			}
 
 			WorkStep.Wizard.CancelEnabled = true;
 
