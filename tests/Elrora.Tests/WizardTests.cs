@@ -160,6 +160,9 @@ namespace Elrora.Tests
 				Assert.Equal("old a", File.ReadAllText(existing));
 				Assert.False(File.Exists(Path.Combine(target, "b.txt")));
 				Assert.Equal("same", File.ReadAllText(same));
+				// The run deleted its temporary folder (it held a backup); a temporary file asked for now gets a new one.
+				Assert.True(File.Exists(wizard.WizardData.GetTemporaryFileName()));
+				Directory.Delete(wizard.WizardData.TemporaryFolder, true);
 			}
 		}
 	}

@@ -88,7 +88,7 @@ namespace Elrora.Windows.Forms.Wizard
 		{
 			get
 			{
-				// Created on first use under the system temp path and reused after that.
+				// Created on first use under the system temp path and reused until Execute deletes it.
 				if (_temporaryFolder == null)
 					_temporaryFolder = GetNewTemporaryFolder(System.IO.Path.GetTempPath());
 				return _temporaryFolder;
@@ -321,7 +321,10 @@ namespace Elrora.Windows.Forms.Wizard
 			try
 			{
 				if (_temporaryFolder != null)
+				{
 					Directory.Delete(_temporaryFolder, true);
+					_temporaryFolder = null;
+				}
 			}
 			catch(Exception ex)
 			{
