@@ -129,6 +129,41 @@ namespace Elrora.Tests
 		}
 
 		[Fact]
+		public void Work_canceled_by_the_user_and_started_again_runs_to_the_end()
+		{
+			string copied = Path.Combine(_dir, "target/a.txt");
+			Group group = new Group("Files");
+			CopyFileTask task = new CopyFileTask(WriteFile(@"source/a.txt", "a"), copied);
+			group.Stages.Add("copy", "Copy files").Tasks.Add("a", task);
+
+			using (Wizard wizard = WorkWizard(group))
+			{
+				WorkStep work = (WorkStep)wizard.Steps["Work"];
+				int runs = 0;
+				// The first run is canceled as its task starts, as a user clicks Cancel.
+				task.Executing += delegate
+				{
+					if (runs++ == 0)
+					{
+						wizard.BeginInvoke((MethodInvoker)delegate { Ui.Click(wizard, "Cancel"); });
+						System.Threading.SpinWait.SpinUntil(() => work.IsCanceled, 30000);
+					}
+				};
+				wizard.CloseAction = CloseAction.Nothing;
+				wizard.Show();
+				Ui.Click(wizard, "Next >>");
+				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
+				Assert.Equal("Incomplete", KeyOf(wizard));
+				Assert.False(File.Exists(copied));
+
+				wizard.MoveTo("Work");
+				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
+				Assert.Equal("Done", KeyOf(wizard));
+				Assert.Equal("a", File.ReadAllText(copied));
+			}
+		}
+
+		[Fact]
 		public void A_failing_task_rolls_back_every_executed_task_and_leaves_earlier_files_as_they_were()
 		{
 			string target = Path.Combine(_dir, "target");

@@ -330,6 +330,10 @@ namespace Elrora.Windows.Forms.Wizard
 				// Disable the next and back buttons while working
 				Wizard.NextEnabled = false;
 				Wizard.BackEnabled = false;
+
+				// A new run is neither canceled nor stopped
+				_canceled.Reset();
+				_stopped.Reset();
 				
 				// Start the worker thread
 				MethodInvoker work = new MethodInvoker(DoWorkWrapper);
