@@ -349,10 +349,12 @@ namespace Elrora.Windows.Forms.Wizard
 		/// or -1 to specify an infinite time out.</param>
 		protected void StopWork(int timeout)
 		{
+			// Set even before the worker has taken up its thread, so the request is not lost
+			_canceled.Set();
+
 			if(_workThread != null)
 			{
 				Wizard.CancelEnabled = false;
-				_canceled.Set();
 
 				while(_workThread != null && _workThread.IsAlive)
 				{
