@@ -445,14 +445,14 @@ namespace Elrora.Windows.Forms.Wizard
 			catch(ThreadAbortException e)
 			{
 				if(e != null)
-					MessageBox.Show(this, "The work progress was not able to stop cleanly.",  "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					Invoke(new MethodInvoker(delegate { MessageBox.Show(this, "The work progress was not able to stop cleanly.",  "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning); }));
 
 				SetComplete(false);
 			}
 			catch(Exception e)
 			{
-				MessageBox.Show(this,  string.Format("An unexpected error has occurred while processing the requested tasks.\n\n{0}", e.Message) ,
-					"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				Invoke(new MethodInvoker(delegate { MessageBox.Show(this,  string.Format("An unexpected error has occurred while processing the requested tasks.\n\n{0}", e.Message) ,
+					"Error", MessageBoxButtons.OK, MessageBoxIcon.Error); }));
 				SetComplete(false);
 			}
 		}
