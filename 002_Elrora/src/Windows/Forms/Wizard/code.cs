@@ -64,8 +64,12 @@ namespace Elrora.Windows.Forms.Wizard
 		protected override void Dispose( bool disposing )
 		{
 			if( disposing )
+			{
 				if(components != null)
 					components.Dispose();
+				_canceled.Close();
+				_stopped.Close();
+			}
 
 			base.Dispose( disposing );
 		}
