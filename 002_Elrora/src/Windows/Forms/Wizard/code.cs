@@ -342,7 +342,7 @@ namespace Elrora.Windows.Forms.Wizard
 				// Start the worker thread
 				MethodInvoker work = new MethodInvoker(DoWorkWrapper);
 
-				work.BeginInvoke(new AsyncCallback(WorkFinished), null);
+				work.BeginInvoke(new AsyncCallback(WorkFinished), work);
 			}
 		}
 
@@ -485,6 +485,9 @@ namespace Elrora.Windows.Forms.Wizard
 					OnCanceled(EventArgs.Empty);
 
 				_workThread = null;
+
+				// Ends the asynchronous call; an exception that escaped the worker is raised here
+				((MethodInvoker)ar.AsyncState).EndInvoke(ar);
 			}
 		}
 
