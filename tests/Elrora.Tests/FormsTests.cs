@@ -324,14 +324,17 @@ namespace Elrora.Tests
 		{
 			string created = Path.Combine(_dir, "created");
 			string unsigned = typeof(FormsTests).Assembly.Location;
+			string written = Path.Combine(_dir, "written.txt");
 			using (DialogAnswerer answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null))
 			{
 				Assert.Equal("Incomplete", RunTasks(
 					new CreateFolderTask(created),
 					new WriteToFileTask(Path.Combine(created, "notes.txt"), "hello", false),
+					new WriteToFileTask(written, "hello", false),
 					new InstallToGACTask(unsigned)));
 				Assert.Contains(answerer.Seen, text => text.Contains("Could not install 'Elrora.Tests' into GAC"));
 				Assert.False(Directory.Exists(created));
+				Assert.False(File.Exists(written));
 			}
 		}
 	}

@@ -77,6 +77,9 @@ namespace Elrora.Windows.Forms.Wizard{
 			if (_fileExisted){
 				//restore the backup file.
 				RestoreFile(Filename);
+			}else{
+				//remove the file written.
+				File.Delete(Filename);
 			}
 			if (!_folderExisted){
 				Directory.Delete(Path.GetDirectoryName(Filename), true);
