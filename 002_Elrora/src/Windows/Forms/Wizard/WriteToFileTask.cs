@@ -53,11 +53,11 @@ namespace Elrora.Windows.Forms.Wizard{
 				if (_fileExisted) BackupFile(Filename, false);
 			
 				//write the file
-				FileStream fs = new FileStream(Filename, 
+				using (FileStream fs = new FileStream(Filename, 
 					(Append ? FileMode.Append : FileMode.Create), 
-					FileAccess.Write, FileShare.None);
-				fs.Write(Data, 0 , Data.Length);
-				fs.Close();
+					FileAccess.Write, FileShare.None)){
+					fs.Write(Data, 0 , Data.Length);
+				}
 				return true;
 			}catch(Exception fileException){
 				MessageBox.Show(
