@@ -40,6 +40,16 @@ namespace Elrora.Tests
 				Assert.Equal("Incomplete", KeyOf(wizard));
 				Assert.True(wizard.Visible);
 			}
+
+			// A dictionary made without a wizard takes steps too.
+			using (StepDictionary loose = new StepDictionary())
+			{
+				int added = 0;
+				loose.StepAdded += delegate { added++; };
+				loose.Add("One", new StandardStep(), "Two");
+				Assert.Equal(1, added);
+				Assert.Equal("Two", loose["One"].NextStep);
+			}
 		}
 
 		/// <summary>Queues its work when committed, as Setup's steps do.</summary>

@@ -83,7 +83,7 @@ namespace Elrora.Windows.Forms.Wizard
 			Dictionary.Add( key, step );
 			step.Wizard = Wizard;
 
-			if ( Wizard.FirstStep == null || (Wizard.FirstStep == "" && Count == 1) ){
+			if ( Wizard != null && (Wizard.FirstStep == null || (Wizard.FirstStep == "" && Count == 1)) ){
 				Wizard.FirstStep = key;
 			}
 			OnStepAdded( new StepEventArgs( step ) );
