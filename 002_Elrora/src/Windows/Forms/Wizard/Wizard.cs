@@ -300,7 +300,7 @@ namespace Elrora.Windows.Forms.Wizard
 		public bool IsFinished
 		{
 			get { return _isFinished; }
-			set { _isFinished = true; }
+			set { _isFinished = value; }
 		}
 
 		[Browsable(false)]
