@@ -610,7 +610,7 @@ namespace Elrora.Windows.Forms.Wizard
 				throw new System.ArgumentNullException("step", "Can not set the ActiveStep to null");
 
 			if (!Steps.Contains(step))
-				throw new System.ArgumentException("step", "The wizard does not currently own the step.");
+				throw new System.ArgumentException("The wizard does not currently own the step.", "step");
 
 			// Re-selecting the active step does nothing, so no events fire.
 			if (ActiveStep == step)
