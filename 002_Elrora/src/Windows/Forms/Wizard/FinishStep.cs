@@ -88,6 +88,8 @@ namespace Elrora.Windows.Forms.Wizard
 		{
 			base.OnShowStep (e);
 
+			// Shown again, the step keeps one handler
+			this.Wizard.Finish -= new System.EventHandler(this.Wizard_Finish);
 			this.Wizard.Finish += new System.EventHandler(this.Wizard_Finish);
 		}
 
