@@ -91,19 +91,21 @@ namespace Elrora.Windows.Forms.Wizard
 			startInfo.RedirectStandardOutput = true;startInfo.UseShellExecute = false;
 			startInfo.CreateNoWindow = true;
 
-			Process p = Process.Start(startInfo);
-			p.StandardOutput.ReadToEnd();
-			p.WaitForExit();
-
-			if (InstallAs != null && InstallAs != "")
-				File.Delete(actualAssembly);
-
-			if (p.ExitCode != 0)
+			using (Process p = Process.Start(startInfo))
 			{
-				MessageBox.Show(string.Format("Could not install '{0}' into GAC", GetAssemblyName()));
-			}
+				p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
 
-			return p.ExitCode == 0;
+				if (InstallAs != null && InstallAs != "")
+					File.Delete(actualAssembly);
+
+				if (p.ExitCode != 0)
+				{
+					MessageBox.Show(string.Format("Could not install '{0}' into GAC", GetAssemblyName()));
+				}
+
+				return p.ExitCode == 0;
+			}
 		}
 	}
 }

@@ -74,23 +74,24 @@ namespace Elrora.Windows.Forms.Wizard
 			psi.RedirectStandardOutput = true;
 			psi.UseShellExecute = false;
 			psi.CreateNoWindow = true;
-			Process p = Process.Start(psi);
-
-			StreamReader output = p.StandardOutput;
-			// Output is read to the end before WaitForExit so a full output pipe cannot block the
-			// child process; the text itself is not used.
-			string ent = output.ReadToEnd();
-			p.WaitForExit();
-			
-			if(p.ExitCode != 0)
+			using (Process p = Process.Start(psi))
 			{
-				MessageBox.Show(
-					String.Format(
-						"Could not remove '{0}' from the GAC", Assembly));
+				StreamReader output = p.StandardOutput;
+				// Output is read to the end before WaitForExit so a full output pipe cannot block the
+				// child process; the text itself is not used.
+				string ent = output.ReadToEnd();
+				p.WaitForExit();
+				
+				if(p.ExitCode != 0)
+				{
+					MessageBox.Show(
+						String.Format(
+							"Could not remove '{0}' from the GAC", Assembly));
+				}
+				
+				// A nonzero exit code means failure, after the user has been shown a message box.
+				return p.ExitCode == 0;
 			}
-			
-			// A nonzero exit code means failure, after the user has been shown a message box.
-			return p.ExitCode == 0;
 		}
 
 		protected override bool Execute()
