@@ -990,7 +990,8 @@ namespace Elrora.Windows.Forms.Wizard
 					count2 += count;
 
 					percentComplete = (int)Math.Floor((double)count2 / (double)webResponse.ContentLength * 100);
-					WorkStep.UpdateSubProgress(percentComplete + "% of " + (webResponse.ContentLength / 1024) + "KB", percentComplete);
+					// no percentage without a content length (-1 when the server sends none)
+					if (webResponse.ContentLength > 0) { WorkStep.UpdateSubProgress(percentComplete + "% of " + (webResponse.ContentLength / 1024) + "KB", percentComplete); }
 
 					totalTicks = (DateTime.Now.Ticks - startTicks);
 					EstimatedTimeRemaining = (int)(((double)count2 / (double)totalTicks) * (webResponse.ContentLength - count2));
