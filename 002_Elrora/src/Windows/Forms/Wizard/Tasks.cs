@@ -994,7 +994,8 @@ namespace Elrora.Windows.Forms.Wizard
 					if (webResponse.ContentLength > 0) { WorkStep.UpdateSubProgress(percentComplete + "% of " + (webResponse.ContentLength / 1024) + "KB", percentComplete); }
 
 					totalTicks = (DateTime.Now.Ticks - startTicks);
-					EstimatedTimeRemaining = (int)(((double)count2 / (double)totalTicks) * (webResponse.ContentLength - count2));
+					// remaining bytes divided by the rate so far, in milliseconds
+					if (count2 > 0 && webResponse.ContentLength > 0) { EstimatedTimeRemaining = (int)((double)totalTicks / count2 * (webResponse.ContentLength - count2) / TimeSpan.TicksPerMillisecond); }
 					WizardData.RefreshTimeRemaining();
 				}
 				while (count > 0 && !Group.Canceled);
