@@ -655,10 +655,13 @@ namespace Elrora.Windows.Forms.Wizard
 
 			// Execute as normal
 			Source = temp; 
-			IsComplete = base.Execute(); 
-			Source = source;
+			try { IsComplete = base.Execute(); }
+			finally
+			{
+				Source = source;
 
-			File.Delete(temp);
+				File.Delete(temp);
+			}
 
 			return IsComplete;
 		}
