@@ -40,6 +40,16 @@ namespace Elrora.Tests
 				Assert.Equal("Incomplete", KeyOf(wizard));
 				Assert.True(wizard.Visible);
 			}
+
+			// A dictionary made without a wizard takes steps too.
+			using (StepDictionary loose = new StepDictionary())
+			{
+				int added = 0;
+				loose.StepAdded += delegate { added++; };
+				loose.Add("One", new StandardStep(), "Two");
+				Assert.Equal(1, added);
+				Assert.Equal("Two", loose["One"].NextStep);
+			}
 		}
 
 		/// <summary>Queues its work when committed, as Setup's steps do.</summary>
@@ -107,7 +117,10 @@ namespace Elrora.Tests
 			group.Stages.Add("tree", new CopyFolderStage(Path.Combine(_dir, "source/tree"), Path.Combine(target, "tree")));
 
 			using (Wizard wizard = WorkWizard(group))
+			using (DialogAnswerer answerer = new DialogAnswerer(f => f.GetType().Name == "MessageBoxForm" ? "OK" : null, wizard))
 			{
+				// A clean-up task that fails (its file is already gone) is reported but fails nothing.
+				wizard.WizardData.TemporaryFiles.Tasks.Add("gone", new DeleteFilesTask("gone", Path.Combine(_dir, "gone.tmp")));
 				wizard.Show();
 				string summary = Ui.Find<TextBox>(wizard.ActiveStep).Text;
 				Assert.Contains("Files", summary);
@@ -118,8 +131,45 @@ namespace Elrora.Tests
 				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
 
 				Assert.Equal("Done", KeyOf(wizard));
+				Assert.Contains(answerer.Seen, text => text.Contains("gone.tmp"));
+				Assert.Null(wizard.WizardData.WorkStep);
 				Assert.Equal("new a", File.ReadAllText(Path.Combine(target, "a.txt")));
 				Assert.Equal("c", File.ReadAllText(Path.Combine(target, "tree/sub/c.txt")));
+			}
+		}
+
+		[Fact]
+		public void Work_canceled_by_the_user_and_started_again_runs_to_the_end()
+		{
+			string copied = Path.Combine(_dir, "target/a.txt");
+			Group group = new Group("Files");
+			CopyFileTask task = new CopyFileTask(WriteFile(@"source/a.txt", "a"), copied);
+			group.Stages.Add("copy", "Copy files").Tasks.Add("a", task);
+
+			using (Wizard wizard = WorkWizard(group))
+			{
+				WorkStep work = (WorkStep)wizard.Steps["Work"];
+				int runs = 0;
+				// The first run is canceled as its task starts, as a user clicks Cancel.
+				task.Executing += delegate
+				{
+					if (runs++ == 0)
+					{
+						wizard.BeginInvoke((MethodInvoker)delegate { Ui.Click(wizard, "Cancel"); });
+						System.Threading.SpinWait.SpinUntil(() => work.IsCanceled, 30000);
+					}
+				};
+				wizard.CloseAction = CloseAction.Nothing;
+				wizard.Show();
+				Ui.Click(wizard, "Next >>");
+				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
+				Assert.Equal("Incomplete", KeyOf(wizard));
+				Assert.False(File.Exists(copied));
+
+				wizard.MoveTo("Work");
+				Ui.PumpUntil(() => KeyOf(wizard) != "Work");
+				Assert.Equal("Done", KeyOf(wizard));
+				Assert.Equal("a", File.ReadAllText(copied));
 			}
 		}
 
@@ -132,6 +182,9 @@ namespace Elrora.Tests
 			Stage copy = new CopyFileStage("Copy files", true, false);
 			copy.Tasks.Add("a", new CopyFileTask(WriteFile(@"source/a.txt", "new a"), existing));
 			copy.Tasks.Add("b", new CopyFileTask(WriteFile(@"source/b.txt", "b"), Path.Combine(target, "b.txt")));
+			// Copied onto itself, so skipped; the roll back must leave it alone.
+			string same = WriteFile(@"target/same.txt", "same");
+			copy.Tasks.Add("same", new CopyFileTask(same, same));
 			copy.Tasks.Add("missing", new CopyFileTask(Path.Combine(_dir, "source/missing.txt"), Path.Combine(target, "missing.txt")));
 			group.Stages.Add("copy", copy);
 
@@ -151,6 +204,10 @@ namespace Elrora.Tests
 				Assert.Contains(answerer.Seen, text => text.Contains("Source file was not found."));
 				Assert.Equal("old a", File.ReadAllText(existing));
 				Assert.False(File.Exists(Path.Combine(target, "b.txt")));
+				Assert.Equal("same", File.ReadAllText(same));
+				// The run deleted its temporary folder (it held a backup); a temporary file asked for now gets a new one.
+				Assert.True(File.Exists(wizard.WizardData.GetTemporaryFileName()));
+				Directory.Delete(wizard.WizardData.TemporaryFolder, true);
 			}
 		}
 	}

@@ -393,6 +393,7 @@ namespace Elrora.Windows.Forms.Wizard
 		private bool _promptNewer = true;
 		private bool _fileExisted = false;
 		private bool _folderExisted = false;
+		private bool _copied = false;
 
 		#region constructors
 
@@ -452,6 +453,7 @@ namespace Elrora.Windows.Forms.Wizard
 
 		protected override bool Execute()
 		{
+			_copied = false;
 			Destination = GetDestinationFilename();
 
 			if (!File.Exists(Source)) { throw new FileNotFoundException("Source file was not found.", Source); }
@@ -499,6 +501,7 @@ namespace Elrora.Windows.Forms.Wizard
 
 			_fileExisted = File.Exists(Destination);
 			_folderExisted = Directory.Exists(System.IO.Path.GetDirectoryName(Destination));
+			_copied = true;
 
 			// backup the old file
 			BackupFile(Destination, true);
@@ -511,6 +514,9 @@ namespace Elrora.Windows.Forms.Wizard
 
 		protected override bool RollBack()
 		{
+			// a skipped copy left the destination untouched
+			if (!_copied) { return true; }
+
 			if (_fileExisted) { RestoreFile(Destination); }
 			else { File.Delete(Destination); }
 
@@ -649,10 +655,13 @@ namespace Elrora.Windows.Forms.Wizard
 
 			// Execute as normal
 			Source = temp; 
-			IsComplete = base.Execute(); 
-			Source = source;
+			try { IsComplete = base.Execute(); }
+			finally
+			{
+				Source = source;
 
-			File.Delete(temp);
+				File.Delete(temp);
+			}
 
 			return IsComplete;
 		}
@@ -984,10 +993,12 @@ namespace Elrora.Windows.Forms.Wizard
 					count2 += count;
 
 					percentComplete = (int)Math.Floor((double)count2 / (double)webResponse.ContentLength * 100);
-					WorkStep.UpdateSubProgress(percentComplete + "% of " + (webResponse.ContentLength / 1024) + "KB", percentComplete);
+					// no percentage without a content length (-1 when the server sends none)
+					if (webResponse.ContentLength > 0) { WorkStep.UpdateSubProgress(percentComplete + "% of " + (webResponse.ContentLength / 1024) + "KB", percentComplete); }
 
 					totalTicks = (DateTime.Now.Ticks - startTicks);
-					EstimatedTimeRemaining = (int)(((double)count2 / (double)totalTicks) * (webResponse.ContentLength - count2));
+					// remaining bytes divided by the rate so far, in milliseconds
+					if (count2 > 0 && webResponse.ContentLength > 0) { EstimatedTimeRemaining = (int)((double)totalTicks / count2 * (webResponse.ContentLength - count2) / TimeSpan.TicksPerMillisecond); }
 					WizardData.RefreshTimeRemaining();
 				}
 				while (count > 0 && !Group.Canceled);

@@ -53,11 +53,11 @@ namespace Elrora.Windows.Forms.Wizard{
 				if (_fileExisted) BackupFile(Filename, false);
 			
 				//write the file
-				FileStream fs = new FileStream(Filename, 
+				using (FileStream fs = new FileStream(Filename, 
 					(Append ? FileMode.Append : FileMode.Create), 
-					FileAccess.Write, FileShare.None);
-				fs.Write(Data, 0 , Data.Length);
-				fs.Close();
+					FileAccess.Write, FileShare.None)){
+					fs.Write(Data, 0 , Data.Length);
+				}
 				return true;
 			}catch(Exception fileException){
 				MessageBox.Show(
@@ -77,6 +77,9 @@ namespace Elrora.Windows.Forms.Wizard{
 			if (_fileExisted){
 				//restore the backup file.
 				RestoreFile(Filename);
+			}else{
+				//remove the file written.
+				File.Delete(Filename);
 			}
 			if (!_folderExisted){
 				Directory.Delete(Path.GetDirectoryName(Filename), true);

@@ -64,8 +64,12 @@ namespace Elrora.Windows.Forms.Wizard
 		protected override void Dispose( bool disposing )
 		{
 			if( disposing )
+			{
 				if(components != null)
 					components.Dispose();
+				_canceled.Close();
+				_stopped.Close();
+			}
 
 			base.Dispose( disposing );
 		}
@@ -330,11 +334,15 @@ namespace Elrora.Windows.Forms.Wizard
 				// Disable the next and back buttons while working
 				Wizard.NextEnabled = false;
 				Wizard.BackEnabled = false;
+
+				// A new run is neither canceled nor stopped
+				_canceled.Reset();
+				_stopped.Reset();
 				
 				// Start the worker thread
 				MethodInvoker work = new MethodInvoker(DoWorkWrapper);
 
-				work.BeginInvoke(new AsyncCallback(WorkFinished), null);
+				work.BeginInvoke(new AsyncCallback(WorkFinished), work);
 			}
 		}
 
@@ -345,10 +353,12 @@ namespace Elrora.Windows.Forms.Wizard
 		/// or -1 to specify an infinite time out.</param>
 		protected void StopWork(int timeout)
 		{
+			// Set even before the worker has taken up its thread, so the request is not lost
+			_canceled.Set();
+
 			if(_workThread != null)
 			{
 				Wizard.CancelEnabled = false;
-				_canceled.Set();
 
 				while(_workThread != null && _workThread.IsAlive)
 				{
@@ -439,14 +449,14 @@ namespace Elrora.Windows.Forms.Wizard
 			catch(ThreadAbortException e)
 			{
 				if(e != null)
-					MessageBox.Show(this, "The work progress was not able to stop cleanly.",  "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					Invoke(new MethodInvoker(delegate { MessageBox.Show(this, "The work progress was not able to stop cleanly.",  "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning); }));
 
 				SetComplete(false);
 			}
 			catch(Exception e)
 			{
-				MessageBox.Show(this,  string.Format("An unexpected error has occurred while processing the requested tasks.\n\n{0}", e.Message) ,
-					"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				Invoke(new MethodInvoker(delegate { MessageBox.Show(this,  string.Format("An unexpected error has occurred while processing the requested tasks.\n\n{0}", e.Message) ,
+					"Error", MessageBoxButtons.OK, MessageBoxIcon.Error); }));
 				SetComplete(false);
 			}
 		}
@@ -475,6 +485,9 @@ namespace Elrora.Windows.Forms.Wizard
 					OnCanceled(EventArgs.Empty);
 
 				_workThread = null;
+
+				// Ends the asynchronous call; an exception that escaped the worker is raised here
+				((MethodInvoker)ar.AsyncState).EndInvoke(ar);
 			}
 		}
 
