@@ -48,7 +48,7 @@ namespace Elrora
 		/// Returns null for null or blank input. Otherwise it unifies separators, drops one
 		/// "name\..\" step per match, collapses doubled separators and appends a trailing
 		/// separator. For example, "C:/data/logs/../x" becomes "C:\data\x\", or "C:/data/x/" when
-		/// altPathSeparator is true.
+		/// altPathSeparator is true. A leading doubled separator, as in a share path, stays.
 		/// </summary>
 		public static string AssureIsPath(string path, bool altPathSeparator)
 		{
@@ -60,9 +60,13 @@ namespace Elrora
 			char pathSeparator = altPathSeparator ? '/' : '\\';
 			char altSeparator = altPathSeparator ? '\\' : '/';
 			
-			System.Text.RegularExpressions.Regex dotdot = altPathSeparator ? new System.Text.RegularExpressions.Regex(@"((/)?[^/]+/\.\./)|(/{2})", System.Text.RegularExpressions.RegexOptions.IgnoreCase) : new System.Text.RegularExpressions.Regex(@"((\\)?[^\\]+\\\.\.\\)|(\\{2})", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+			System.Text.RegularExpressions.Regex dotdot = altPathSeparator ? new System.Text.RegularExpressions.Regex(@"((/)?[^/]+/\.\./)|((?<=.)/(/))", System.Text.RegularExpressions.RegexOptions.IgnoreCase) : new System.Text.RegularExpressions.Regex(@"((\\)?[^\\]+\\\.\.\\)|((?<=.)\\(\\))", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			path = path.Replace(altSeparator, pathSeparator);
-			path = dotdot.Replace(path,  altPathSeparator ? "/" : "\\");
+			path = dotdot.Replace(path, "$2$4");
+			if( path.Length == 0 )
+			{
+				path = ".";
+			}
 			
 			if( path[path.Length-1] != pathSeparator)
 			{

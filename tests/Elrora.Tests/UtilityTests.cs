@@ -165,6 +165,8 @@ namespace Elrora.Tests
 			Assert.Matches(@"^\d{4}-\d\d-\d\dT\S+ : Started 3\n$", File.ReadAllText(Path.Combine(_dir, "logs", "Sample.log")));
 			Assert.Throws<ConfigurationErrorsException>(() => GlobalSettings.ConnectionString);
 			Assert.Equal("a/b/", FileUtility.AssureIsPath(@"a\x\..\b", true));
+			Assert.Equal("b/", FileUtility.AssureIsPath(@"a\..\b", true));
+			Assert.Equal(@"\\server\share\", FileUtility.AssureIsPath("//server/share"));
 			Assert.Null(FileUtility.AssureIsPath(" "));
 		}
 	}
