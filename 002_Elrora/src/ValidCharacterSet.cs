@@ -74,7 +74,7 @@ namespace Elrora
 		/// <summary>
 		/// Currency
 		/// </summary>
-		Currency = 32678,
+		Currency = 15761408,
 
 		/// <summary>
 		/// Mark of combined character sets.
@@ -98,7 +98,7 @@ namespace Elrora
 		/// <summary>String of tabs, CRs, LFs, and spaces.</summary>
 		Whitespace = 267387840,
 		/// <summary> Tab, CR, LF, and Space </summary>
-		AltWhitespace = 267393024,
+		AltWhitespace = 267387840,
 		/// <summary> Numeric, alphabetic and safe punctuation characters. </summary>
 		AlphaNumeric = 251658247,
 		/// <summary> Characters valid in a user name. </summary>
@@ -106,7 +106,7 @@ namespace Elrora
 		/// <summary> Characters valid in a password. </summary>
 		Password = 251658272,
 		/// <summary> Characters valid in an e-mail address. </summary>
-		Email = 267417606,
+		Email = 267417607,
 		/// <summary> Characters valid in an XML name. </summary>
 		XmlName = 267393031,
 		/// <summary> Characters valid in a URL. </summary>

@@ -108,6 +108,16 @@ namespace Elrora.Tests
 			Assert.Throws<ElroraException>(() => SqlUtility.EscapeExpression("a -- b"));
 		}
 
+		[Fact]
+		public void ValidCharacterSet_combinations_hold_the_single_character_flags_they_name()
+		{
+			Assert.True(ValidCharacterSet.Email.HasFlag(ValidCharacterSet.Numeric | ValidCharacterSet.At | ValidCharacterSet.Period));
+			Assert.True(ValidCharacterSet.AltWhitespace.HasFlag(ValidCharacterSet.Tab | ValidCharacterSet.CarriageReturn | ValidCharacterSet.LineFeed | ValidCharacterSet.Space));
+			Assert.False(ValidCharacterSet.AltWhitespace.HasFlag(ValidCharacterSet.Hyphen));
+			Assert.False(ValidCharacterSet.Currency.HasFlag(ValidCharacterSet.Lowercase));
+			Assert.True(ValidCharacterSet.Currency.HasFlag(ValidCharacterSet.mark_SingleCharacter));
+		}
+
 		private class Names : TransientReadOnlyCollection
 		{
 			public void Add(string name) { List.Add(name); }
