@@ -201,6 +201,8 @@ namespace Elrora.Tests
 				check.Text = "Check me";
 				check.Checked = true;
 				Assert.True(HasDarkPixels(Paint(check)));
+				// The theme state a themed paint would use: CBS_CHECKEDNORMAL is 5 (9 is CBS_MIXEDNORMAL).
+				Assert.Equal(5, typeof(XPCheckBox).GetMethod("GetStateId", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(check, null));
 				group.Text = "Group";
 				Assert.True(HasDarkPixels(Paint(group)));
 				page.BackColor = Color.Khaki;

@@ -164,6 +164,7 @@ namespace Elrora.Windows.Forms
                 }
                 if (this.Focused && this.ShowFocusCues)	// only display focus cue if window is focused (i.e.: not in designer) and user wants it to show
                     ControlPaint.DrawFocusRectangle (e.Graphics, new Rectangle(18, Y, preferredSize.Width, preferredSize.Height));
+                format.Dispose();
             }
             else
             {
@@ -182,16 +183,16 @@ namespace Elrora.Windows.Forms
                     {
                         if (_over)
                         {
-                            return (_pressed) ? 7 : 6;
+                            return (_pressed) ? 11 : 10;
                         }
                         else
                         {
-                            return (_pressed) ? 6 : 5;
+                            return (_pressed) ? 10 : 9;
                         }
                     }
                     else
                     {
-                        return 8;	
+                        return 12;	
                     }
                 }
                 case CheckState.Unchecked:
@@ -218,16 +219,16 @@ namespace Elrora.Windows.Forms
                     {
                         if (_over)
                         {
-                            return (_pressed) ? 11 : 10;
+                            return (_pressed) ? 7 : 6;
                         }
                         else
                         {
-                            return (_pressed) ? 10 : 9;
+                            return (_pressed) ? 6 : 5;
                         }
                     }
                     else
                     {
-                        return 12;	// CHECKED_DISABLED
+                        return 8;	// CHECKED_DISABLED
                     }
                 }
             }
