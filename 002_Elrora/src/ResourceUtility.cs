@@ -39,11 +39,10 @@ namespace Elrora
 		{
 			Image image = null;
 
-			using (Stream stream = GetEmbeddedResource(resourceName, scopeType))
-			{
-				if (stream == null) return null;
-				image = Image.FromStream(stream, true);
-			}
+			// The image reads from the stream for as long as it lives, so the stream stays open.
+			Stream stream = GetEmbeddedResource(resourceName, scopeType);
+			if (stream == null) return null;
+			image = Image.FromStream(stream, true);
 
 			return image;
 		}
