@@ -17,11 +17,11 @@ namespace Elrora.Windows.Forms
 		[StructLayout(LayoutKind.Sequential, CharSet=System.Runtime.InteropServices.CharSet.Unicode)]
 		internal struct LogFontWin32
 		{
-			public long Height;
-			public long Width;
-			public long Escapement;
-			public long Orientation;
-			public long Weight;
+			public int Height;
+			public int Width;
+			public int Escapement;
+			public int Orientation;
+			public int Weight;
 			public byte Italic;
 			public byte Underline;
 			public byte StrikeOut;
@@ -301,7 +301,7 @@ namespace Elrora.Windows.Forms
 				if (htheme == IntPtr.Zero)
 					return false;					
 
-				RectWin32 bnds = new RectWin32(bounds);
+				RectWin32 bnds = new RectWin32(clip);
 				RectWin32 rectToDrawInto = new RectWin32(bounds);	// draw into entire rendering rectangle...
 
 				PointWin32 origin = new PointWin32();
@@ -315,6 +315,7 @@ namespace Elrora.Windows.Forms
 						rectToDrawInto.Right -= (uint)clip.Left;
 						rectToDrawInto.Top -= (uint)clip.Top;
 						rectToDrawInto.Bottom -= (uint)clip.Top;
+						bnds = new RectWin32(0, 0, clip.Width, clip.Height);
 					}
 				}
 
