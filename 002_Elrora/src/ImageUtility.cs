@@ -80,7 +80,7 @@ namespace Elrora
 					if (i % 10 == 0)
 					{
 						g.DrawLine(pen2, j, surface.Y, j, surface.Bottom);
-						g.DrawString((i / 10 * scale).ToString(CultureInfo.InvariantCulture), font, Brushes.Gray, j, ind);
+						g.DrawString((i / 10 * scale).ToString(CultureInfo.InvariantCulture), font, Brushes.Gray, j, surface.Y + ind);
 					}
 					i += 1;
 				}

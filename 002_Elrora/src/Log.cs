@@ -37,14 +37,15 @@ namespace Elrora
 
 		public static void WriteToFile(string file, string format, params object[] values)
 		{
-			StreamWriter writer = new StreamWriter(Path.Combine(Folder, file), true, new UTF8Encoding(false));
+			using (StreamWriter writer = new StreamWriter(Path.Combine(Folder, file), true, new UTF8Encoding(false)))
+			{
+				writer.Write(XmlConvert.ToString(DateTime.UtcNow));
+				writer.Write(" : ");
+				writer.WriteLine(string.Format(format, values));
 
-			writer.Write(XmlConvert.ToString(DateTime.UtcNow));
-			writer.Write(" : ");
-			writer.WriteLine(string.Format(format, values));
-
-			writer.Flush();
-			writer.Close();
+				writer.Flush();
+				writer.Close();
+			}
 		}
 
 		public static void Write(string format, params object[] values)

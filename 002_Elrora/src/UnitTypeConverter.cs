@@ -43,7 +43,7 @@ namespace Elrora
 
 		public override bool CanConvertTo(ITypeDescriptorContext context, Type type)
 		{
-			if (type == typeof(float)) return true;
+			if (type == typeof(string)) return true;
 			return false;
 		}
 

@@ -155,12 +155,12 @@ namespace Elrora.Windows.Forms
 				if (Orientation == Orientation.Horizontal)
 				{
 					g.FillRectangle(shadowBrush, 0, 0, Width, LineWidth / 2);
-					g.FillRectangle(highlightBrush, 0, LineWidth / 2, Width, LineWidth / 2);
+					g.FillRectangle(highlightBrush, 0, LineWidth / 2, Width, LineWidth - LineWidth / 2);
 				}
 				else
 				{
 					g.FillRectangle(shadowBrush, 0, 0, LineWidth / 2, Height);
-					g.FillRectangle(highlightBrush, LineWidth / 2, 0, LineWidth / 2, Height);
+					g.FillRectangle(highlightBrush, LineWidth / 2, 0, LineWidth - LineWidth / 2, Height);
 				}
 			}
 			else
