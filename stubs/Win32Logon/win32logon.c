@@ -7,7 +7,7 @@
  * reads the last error of a call declared with SetLastError). A logon that succeeds leaves the last
  * error as it was, which Windows does not promise to clear. It reads no password store, so the
  * password is not checked. Closing the token has nothing to release.
- * Built with gcc by Elrora's build (002_Elrora/src/Elrora.csproj).
+ * Built with gcc by Elrora's build (Elrora/src/Elrora.csproj).
  */
 #include <errno.h>
 #include <pwd.h>

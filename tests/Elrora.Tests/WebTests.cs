@@ -16,7 +16,7 @@ using WebUtility = Elrora.Web.WebUtility;
 namespace Elrora.Tests
 {
 	/// <summary>
-	/// Requests the pages of 002_Elrora/WebExample, copied to a temp folder with Elrora's DLLs in its bin,
+	/// Requests the pages of Elrora/WebExample, copied to a temp folder with Elrora's DLLs in its bin,
 	/// as the ASP.NET host serves them.
 	/// </summary>
 	public class WebTests : IClassFixture<WebTests.ExampleApp>
@@ -28,7 +28,7 @@ namespace Elrora.Tests
 
 			public ExampleApp()
 			{
-				TestHost.CopyFolder(Path.Combine(TestHost.RepoRoot, "002_Elrora", "WebExample"), Folder);
+				TestHost.CopyFolder(Path.Combine(TestHost.RepoRoot, "Elrora", "WebExample"), Folder);
 				Directory.CreateDirectory(Path.Combine(Folder, "bin"));
 				foreach (string dll in new string[] { "Elrora.dll", "Elrora.Licensing.dll" })
 					File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(Folder, "bin", dll));
