@@ -26,7 +26,7 @@ namespace Elrora.Tests
 					if (_url == null)
 					{
 						string app = Path.Combine(Path.GetTempPath(), "webskin-" + Guid.NewGuid().ToString("N"));
-						TestHost.CopyFolder(Path.Combine(TestHost.RepoRoot, "003_ElroraWebSkinWebControls", "WebSkin"), app);
+						TestHost.CopyFolder(Path.Combine(TestHost.RepoRoot, "Elrora.WebSkin", "WebSkin"), app);
 						Directory.CreateDirectory(Path.Combine(app, "bin"));
 						foreach (string dll in new string[] { "Elrora.dll", "Elrora.WebSkin.dll", "Elrora.Licensing.dll" })
 							File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(app, "bin", dll));
