@@ -43,7 +43,7 @@ namespace Elrora.Tests
 		/// <summary>The package folder the build lays out beside Setup.exe.</summary>
 		private static string Package
 		{
-			get { return Path.Combine(TestHost.RepoRoot, "001_Setup", "src", "bin", Path.GetFileName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))); }
+			get { return Path.Combine(TestHost.RepoRoot, "Setup", "src", "bin", Path.GetFileName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))); }
 		}
 
 		private string Step
