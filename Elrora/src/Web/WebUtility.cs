@@ -754,7 +754,6 @@ form.ClientID, form.UniqueID));
 				//Find the end
 				end = qry.IndexOf("&", start + 1);
 				if (end == -1) end = qry.Length;	//If it's at the end of the string, then just get the length
-				else end += start == 0 ? 0 : 0;
 				
 				//Insert the new value part way through the screen
 				qry = qry.Substring(0, start + param.Length + (start == 0 ? 1 : 2)) +
