@@ -111,7 +111,7 @@ namespace Elrora.Windows.Forms.Wizard
 		public void Add(string key, WizardStep step, string nextStep){
 			Add( key, step );
 			step.NextStep = nextStep;
-			step.PreviousStep = "AUTO";
+			step.PreviousStep = WizardStep.AutoStep;
 		}
 
 		/// <summary>

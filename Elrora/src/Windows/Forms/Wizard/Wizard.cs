@@ -528,7 +528,7 @@ namespace Elrora.Windows.Forms.Wizard
 				// it is reached from, so one step can follow several others. The link is set
 				// before the step shows, so the buttons its show hook sets are kept.
 				WizardStep next = ActiveStep.NextStep == null ? null : Steps[ActiveStep.NextStep];
-				if (next != null && next.PreviousStep == "AUTO")
+				if (next != null && next.PreviousStep == WizardStep.AutoStep)
 					next.PreviousStep = prevKey;
 				MoveTo(ActiveStep.NextStep);
 				OnNext(EventArgs.Empty);
@@ -683,7 +683,7 @@ namespace Elrora.Windows.Forms.Wizard
 			{
 				_cancel.Enabled = this.CloseAction != CloseAction.Prevent;
 				_next.Text = "&Next >>";
-				BackEnabled = step.PreviousStep != null && step.PreviousStep != "" && step.PreviousStep != "AUTO";
+				BackEnabled = step.PreviousStep != null && step.PreviousStep != "" && step.PreviousStep != WizardStep.AutoStep;
 			}
 
 			// Help is enabled only while some handler is attached to the Help event.
