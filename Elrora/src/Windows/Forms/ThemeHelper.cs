@@ -436,7 +436,7 @@ namespace Elrora.Windows.Forms
 				RectWin32 rect = new RectWin32(bounds);
 				RectWin32 rsz = new RectWin32(bounds);
 
-				int hresult = NativeMethods.GetThemeTextExtent(htheme, hdc, (int)partId, (int)stateId, text, text.Length, (uint)(int)flags, ref rect, ref rsz);
+				int hresult = NativeMethods.GetThemeTextExtent(htheme, hdc, partId, stateId, text, text.Length, (uint)flags, ref rect, ref rsz);
 
 				if (hresult != 0)
 					return System.Drawing.Size.Empty;

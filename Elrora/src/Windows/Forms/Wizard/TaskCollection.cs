@@ -170,7 +170,7 @@ namespace Elrora.Windows.Forms.Wizard
 		/// </summary>
 		public int IndexOf(string key){
 			for ( int index=0; index<Count; index++ ){
-				if ( ((Task)this[index]).Key == key ){
+				if ( this[index].Key == key ){
 					return index;
 				}
 			}

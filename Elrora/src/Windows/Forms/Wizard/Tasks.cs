@@ -125,7 +125,7 @@ namespace Elrora.Windows.Forms.Wizard
 			get { return this._stage; }
 			set
 			{
-				if (this._stage != null && (object)this._stage != (object)value) { throw new InvalidOperationException("The Stage for this Task has already been set and cannot be changed."); }
+				if (this._stage != null && this._stage != value) { throw new InvalidOperationException("The Stage for this Task has already been set and cannot be changed."); }
 				this._stage = value;
 			}
 		}
