@@ -79,7 +79,7 @@ namespace Elrora.Windows.Forms.Wizard
 				StreamReader output = p.StandardOutput;
 				// Output is read to the end before WaitForExit so a full output pipe cannot block the
 				// child process; the text itself is not used.
-				string ent = output.ReadToEnd();
+				output.ReadToEnd();
 				p.WaitForExit();
 				
 				if(p.ExitCode != 0)
