@@ -904,7 +904,7 @@ namespace Elrora.Windows.Forms.Wizard
 			Stream responseStream = null;
 			string destinationFile = null;
 			int count = 0;
-			int count2 = 0;
+			int totalRead = 0;
 
 			int streamSize = BufferSize;
 			int percentComplete = 0;
@@ -990,15 +990,15 @@ namespace Elrora.Windows.Forms.Wizard
 				{
 					count = responseStream.Read(buffer, 0, streamSize);
 					destinationStream.Write(buffer, 0, count);
-					count2 += count;
+					totalRead += count;
 
-					percentComplete = (int)Math.Floor((double)count2 / (double)webResponse.ContentLength * 100);
+					percentComplete = (int)Math.Floor((double)totalRead / (double)webResponse.ContentLength * 100);
 					// no percentage without a content length (-1 when the server sends none)
 					if (webResponse.ContentLength > 0) { WorkStep.UpdateSubProgress(percentComplete + "% of " + (webResponse.ContentLength / 1024) + "KB", percentComplete); }
 
 					totalTicks = (DateTime.Now.Ticks - startTicks);
 					// remaining bytes divided by the rate so far, in milliseconds
-					if (count2 > 0 && webResponse.ContentLength > 0) { EstimatedTimeRemaining = (int)((double)totalTicks / count2 * (webResponse.ContentLength - count2) / TimeSpan.TicksPerMillisecond); }
+					if (totalRead > 0 && webResponse.ContentLength > 0) { EstimatedTimeRemaining = (int)((double)totalTicks / totalRead * (webResponse.ContentLength - totalRead) / TimeSpan.TicksPerMillisecond); }
 					WizardData.RefreshTimeRemaining();
 				}
 				while (count > 0 && !Group.Canceled);
