@@ -301,7 +301,7 @@ namespace Elrora.Windows.Forms
 				if (htheme == IntPtr.Zero)
 					return false;					
 
-				RectWin32 bnds = new RectWin32(clip);
+				RectWin32 clipRect = new RectWin32(clip);
 				RectWin32 rectToDrawInto = new RectWin32(bounds);	// draw into entire rendering rectangle...
 
 				PointWin32 origin = new PointWin32();
@@ -315,11 +315,11 @@ namespace Elrora.Windows.Forms
 						rectToDrawInto.Right -= (uint)clip.Left;
 						rectToDrawInto.Top -= (uint)clip.Top;
 						rectToDrawInto.Bottom -= (uint)clip.Top;
-						bnds = new RectWin32(0, 0, clip.Width, clip.Height);
+						clipRect = new RectWin32(0, 0, clip.Width, clip.Height);
 					}
 				}
 
-				int hresult = NativeMethods.DrawThemeBackground(htheme, hdc, partId, state, ref rectToDrawInto, ref bnds);
+				int hresult = NativeMethods.DrawThemeBackground(htheme, hdc, partId, state, ref rectToDrawInto, ref clipRect);
 				return (hresult == 0);
 			}
 			catch { return false; }
